@@ -1,0 +1,15 @@
+using evnerel.fusion;
+
+namespace evnerel.fusion
+{
+	/// <summary>
+	/// Transposes a two-dimensional expression of shape m x n into n x m; any other rank throws
+	/// DimensionError. In the dense case, output element (j,i) reads input element i*n+j. In the
+	/// sparse case, a counting sort on the column index (sp % n) groups stored elements by output
+	/// row, and rows stay ascending within each group, so the new indices col*m+row come out sorted
+	/// without a comparison sort. Example: with m=2 and n=3, input index 4, which is (1,1), becomes
+	/// 1*2+1 = 3. The scratch stack is cleared at the end.
+	/// </summary>
+	public class ExprTranspose:BaseExpression { private Expression Expr;public ExprTranspose(Expression expr):base(TransposeShape(expr.GetShape())) { Expr = expr; }public override void Eval(WorkStack rs,WorkStack ws,WorkStack xs) { Expr.Eval(ws,rs,xs); ws.Pop_expr(); if (ws.Nd != 2) throw new DimensionError("Invalid operand dimensions");int shape_sz = ws.Shape_base;int nelem = ws.Nelem;int nnz = ws.Nnz;bool hassp = ws.Hassp;int ptr_p = ws.Ptr_base;int sp_p = ws.Sp_base;int ni_p = ws.Nidxs_base;int bf_p = ws.Bfix_base;int cof_p = ws.Cof_base;int m = ws.I32[shape_sz];int n = ws.I32[shape_sz+1];int[] i32 = ws.I32;long[] i64 = ws.I64;double[] f64 = ws.F64;rs.Alloc_expr(2,nelem,nnz,hassp);int p_ptr = rs.Ptr_base;int p_nidxs = rs.Nidxs_base;int p_sp = rs.Sp_base;int p_cof = rs.Cof_base;int p_bf = rs.Bfix_base;int tsh_p = rs.Shape_base;int[] tsh = rs.I32;long[] ob = rs.I64;double[] of = rs.F64;tsh[tsh_p] = n;tsh[tsh_p+1] = m;if (hassp) { int idxref_p = xs.Alloci32(nelem);int rowptr_a_p = xs.Alloci32(n+1);int[] i32_a = xs.I32;for (int i = 0, _4_ = n+1 ; i < _4_ ; ++i) { i32_a[rowptr_a_p+i] = 0; }for (int j = 0, _5_ = nelem ; j < _5_ ; ++j) { i32_a[rowptr_a_p+1+i64[sp_p+j]%n]++; }for (int j = 0, _6_ = n ; j < _6_ ; ++j) { i32_a[rowptr_a_p+j+1] += i32_a[rowptr_a_p+j]; }for (int j = 0, _7_ = nelem ; j < _7_ ; ++j) { long r = i64[sp_p+j]%n;i32_a[idxref_p+i32_a[rowptr_a_p+r]] = j;i32_a[rowptr_a_p+r]++; }/* Permute and transpose rows */tsh[p_ptr] = 0;int tnz = 0;for (int i = 0, _8_ = nelem ; i < _8_ ; ++i) { int r = i32_a[idxref_p+i];for (int j = i32[ptr_p+r],_9_ = i32[ptr_p+r+1] ; j < _9_ ; ++j) {ob[p_nidxs+tnz] = i64[ni_p+j];of[p_cof+tnz] = f64[cof_p+j];++tnz;}long srcrow = i64[sp_p+r]/n;long srccol = i64[sp_p+r]%n;tsh[p_ptr+i+1] = tnz;ob[p_sp+i] = srccol*m + srcrow;of[p_bf+i] = f64[bf_p+r];} } else { tsh[p_ptr] = 0;/* ptr[0] = 0 */int kk = 0;int rr = 0;for (int j = 0, _10_ = n ; j < _10_ ; ++j) for (int i = 0, _11_ = m ; i < _11_ ; ++i) {int r = i*n+j;for (int k = i32[ptr_p+r],_12_ = i32[ptr_p+r+1] ; k < _12_ ; ++k) {ob[p_nidxs+kk] = i64[ni_p+k];of[p_cof+kk] = f64[cof_p+k];++kk;}of[p_bf+rr] = f64[bf_p+r];tsh[p_ptr+rr+1] = kk;++rr;} }xs.Clear(); }public override string ToString() { return new evnerel.fusion.Utils.StringBuffer().A("ExprTranspose(").A(Expr.ToString()).A(")").ToString();}private static int[] TransposeShape(int[] shape){if (shape.Length != 2) throw new DimensionError("Invalid operand dimensions");return new int[]{shape[1],shape[0]};}
+	}
+}
