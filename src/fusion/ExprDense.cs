@@ -115,7 +115,7 @@ namespace evnerel.fusion
                     rs.Pushi32(nd);
                     // The last pointer must equal the nonzero count, since the term arrays are
                     // reused and not rebuilt.
-                    if (rs.I32[ptr + tnn] != nnz) { throw new evnerel.fusion.Utils.FatalError("Internal: Mismatching ptr and nnz"); }
+                    if (rs.I32[ptr + tnn] != nnz) { throw new evnerel.fusion.FatalError("Internal: Mismatching ptr and nnz"); }
                 }
                 // get everything back on the stack to please the interface
                 rs.Peek_expr();

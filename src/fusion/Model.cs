@@ -2118,7 +2118,7 @@ namespace evnerel.fusion
         Task_var_putboundlist_lo(vidxs, ccon);
         Natvarmap_type[base_] = 2;
       }
-      else if (dom.Key == RelationKey.IsEqual)
+      else if (dom.Key == RelationKey.EqualsTo)
       {
         Task_var_putboundlist_fx(vidxs, ccon);
         Natvarmap_type[base_] = 5;
@@ -2323,16 +2323,16 @@ namespace evnerel.fusion
             dims[nd - i - 1] = dims[nd - i] * (int)i32w[shape_base + nd - i];
 
 
-          for (int t = 0, tEnd = vLb.Length; t < tEnd; ++t)
+          for (int k = 0, kEnd = vLb.Length; k < kEnd; ++k)
           {
             int j = 0;
             for (int i = 0, iEnd = nd; i < iEnd; ++i)
-              j += dims[i] * sparsity[t, i];
+              j += dims[i] * sparsity[k, i];
 
             // Sparse domain bounds are scattered to row-major positions; elements not listed keep
             // the bound 0.
-            lb[j] = vLb[t];
-            ub[j] = vUb[t];
+            lb[j] = vLb[k];
+            ub[j] = vUb[k];
           }
         }
         else
@@ -2587,7 +2587,7 @@ namespace evnerel.fusion
       // Non-symmetric domains are symmetrized first, so that only the lower triangle has to be
       // emitted as rows.
       ExprCompress ex = new ExprCompress((Expression)(new ExprDenseTril(ct_conedim, ct_conedim2,
-        (dom.Key != PSDKey.NonSymm) ? (Expression)(expr) : (Expression)(new ExprSymmetrize(ct_conedim, ct_conedim2, expr)))));
+        (dom.Key != PSDKey.IsSymPSD) ? (Expression)(expr) : (Expression)(new ExprSymmetrize(ct_conedim, ct_conedim2, expr)))));
 
       ex.Eval(Rs, Ws, Xs);
       int[] i32w = Rs.I32;
@@ -3173,7 +3173,7 @@ namespace evnerel.fusion
         Natconmap_type[base_] = 2;
         Task_con_putboundlist_lo(nativeidxs, blc);
       }
-      else if (dom.Key == RelationKey.IsEqual)
+      else if (dom.Key == RelationKey.EqualsTo)
       {
         Natconmap_type[base_] = 5;
         Task_con_putboundlist_fx(nativeidxs, blc);

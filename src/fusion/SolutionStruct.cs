@@ -327,7 +327,7 @@ namespace evnerel.fusion
         {
             // Each level accepts the levels above it: Feasible also accepts Optimal. Certificate
             // accepts only Certificate, and any other accstat gives false.
-            if (accstat == AccSolutionStatus.Any)
+            if (accstat == AccSolutionStatus.Anything)
                 return true;
             else if (accstat == AccSolutionStatus.Optimal)
                 return stat == SolutionStatus.Optimal;

@@ -24,6 +24,10 @@ namespace evnerel.fusion.Utils
       return a == b || (a != null && a.Equals(b));
     }
 
+    public static int Imax(int a, int b) {
+      return a > b ? a : b;
+    }
+
     /// <summary>
     /// Copies `size` elements from `src[srcoffset..]` into `tgt[tgtoffset..]`. It returns the same
     /// `tgt` array, not a new one.
@@ -586,7 +590,7 @@ namespace evnerel.fusion.Utils
   }
 
 
-  public class FusionException : Exception {
+  public class FusionException : System.Exception {
     public FusionException(string msg) : base(msg) { }
 
     public override string ToString() { return base.ToString(); }

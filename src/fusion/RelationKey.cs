@@ -1,0 +1,13 @@
+namespace evnerel.fusion
+{
+  /// <summary>
+  /// The relation of a linear domain.
+  /// </summary>
+  public enum RelationKey
+  {
+    EqualsTo,
+    LessThan,
+    GreaterThan,
+    IsFree
+  }
+}

@@ -1,0 +1,15 @@
+namespace evnerel.fusion
+{
+  /// <summary>
+  /// Status of a solution in the Fusion model.
+  /// </summary>
+  public enum SolutionStatus
+  {
+    Undefined,
+    Unknown,
+    Optimal,
+    Feasible,
+    Certificate,
+    IllposedCert
+  }
+}
