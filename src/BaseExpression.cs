@@ -41,6 +41,7 @@ public abstract class BaseExpression : Expression
   
     int nelem = rs.Popi32();
     int nnz = rs.Popi32();
+    bool hassp = rs.Popi32() != 0;
   
     int n = 1;
     for (int j = 0; j < nd; j++) n*=dims[j];
@@ -50,9 +51,7 @@ public abstract class BaseExpression : Expression
     double[] bfix = new double[nnz];
   
     long[] sp = null;
-    // A sparsity vector is assumed present whenever there are more elements than the dense size;
-    // the hassp flag itself is not read here.
-    if (n < nelem)
+    if (hassp)
     {
       sp = new long[nelem];
       rs.Popi64(nelem,sp,0);

@@ -10,8 +10,8 @@ internal class SolverInfo {
   public SolverInfo() { }
   #region evnerel::SolverInfo Sorted name list
   /// <summary>
-  /// Each name array is searched with Array.BinarySearch, which uses ordinal-compatible default
-  /// string comparison, so the entries must stay sorted in that order. A name inserted out of order
+  /// Each name array is searched with Array.BinarySearch and an ordinal string comparison, so
+  /// the entries must stay sorted in ordinal order. A name inserted out of order
   /// can make lookups of other names fail silently, returning false even though the name is
   /// present.
   /// </summary>
@@ -50,7 +50,7 @@ internal class SolverInfo {
   protected internal static bool getdouinf(string infname, out evnerel.dinfitem itm) {
     // A negative result from BinarySearch means the name was not found, because the method returns
     // the bitwise complement of the insertion point.
-    int pos=System.Array.BinarySearch<String>(dinfnames, infname);
+    int pos=System.Array.BinarySearch<String>(dinfnames, infname, System.StringComparer.Ordinal);
     if (pos>=0) { itm = dinfsyms[pos]; return true; }
     else { itm = dinfsyms[0]; return false; } // 0 is the default value
   }
@@ -58,7 +58,7 @@ internal class SolverInfo {
   /// Same contract as getdouinf, for the integer-valued statistic names and codes.
   /// </summary>
   protected internal static bool getintinf(string infname, out evnerel.iinfitem itm) {
-    int pos=System.Array.BinarySearch<String>(iinfnames, infname);
+    int pos=System.Array.BinarySearch<String>(iinfnames, infname, System.StringComparer.Ordinal);
     if (pos>=0) { itm = iinfsyms[pos]; return true; }
     else { itm = iinfsyms[0]; return false; } // 0 is the default value
   }
@@ -66,7 +66,7 @@ internal class SolverInfo {
   /// Same contract as getdouinf, for the long-integer statistic names and codes.
   /// </summary>
   protected internal  static bool getlintinf(string infname, out evnerel.liinfitem itm) {
-    int pos=System.Array.BinarySearch<String>(liinfnames, infname);
+    int pos=System.Array.BinarySearch<String>(liinfnames, infname, System.StringComparer.Ordinal);
     if (pos>=0) { itm = liinfsyms[pos]; return true; }
     else { itm = liinfsyms[0]; return false; } // 0 is the default value
   }

@@ -1388,6 +1388,7 @@ public sealed class Expr : BaseExpression
         double[] a, int[] sub, int dim, bool transpose)
     {
         int[] shp = transpose ? Set.Make(dim, edim) : Set.Make(edim, dim);
+        if (einst == null) { einst = new long[eptrb.Length - 1]; for (int i = 0; i < einst.Length; ++i) einst[i] = i; }
         // One result row for every pair of a stored row of e and an entry of a. The term count is
         // a.Length times the terms of e, because each row's terms are copied once per scalar.
         int nnz = a.Length * einst.Length;
@@ -1489,6 +1490,8 @@ public sealed class Expr : BaseExpression
         double[] cof = new double[a.Length * vdim];
         long[] subj = new long[a.Length * vdim];
         long[] ptrb = new long[a.Length * vdim + 1];
+        long[] nidx = new long[vdim];
+        v.Inst(0, nidx);
 
         if (dim == a.Length)
         {
@@ -1501,7 +1504,7 @@ public sealed class Expr : BaseExpression
                     {
 
                         ptrb[(int)(k + 1)] = k + 1;
-                        subj[(int)(k)] = j;
+                        subj[(int)(k)] = nidx[j];
                         cof[(int)(k)] = a[i];
                         ++k;
                     }
@@ -1511,7 +1514,7 @@ public sealed class Expr : BaseExpression
                     {
 
                         ptrb[(int)(k + 1)] = k + 1;
-                        subj[(int)(k)] = j;
+                        subj[(int)(k)] = nidx[j];
                         cof[(int)(k)] = a[i];
                         ++k;
                     }
@@ -1525,7 +1528,7 @@ public sealed class Expr : BaseExpression
                     {
 
                         ptrb[(int)(k + 1)] = k + 1;
-                        subj[(int)(k)] = i;
+                        subj[(int)(k)] = nidx[i];
                         cof[(int)(k)] = a[j];
                         // Element (i, sub[j]) of the (vdim, dim) shape. With dim = 4, i = 1 and
                         // sub[j] = 3, the index is 7.
@@ -1538,7 +1541,7 @@ public sealed class Expr : BaseExpression
                     {
 
                         ptrb[(int)(k + 1)] = k + 1;
-                        subj[(int)(k)] = i;
+                        subj[(int)(k)] = nidx[i];
                         cof[(int)(k)] = a[j];
                         // Element (sub[j], i) of the (dim, vdim) shape. With vdim = 5, sub[j] = 2
                         // and i = 1, the index is 11.

@@ -119,6 +119,7 @@ struct Task {
 
   int lastcode = MSK_RES_OK;
   std::string lastmsg;
+  std::string lastread;                        /* summary of the last data read, for readsummary */
 
   int numvar() const { return (int)c.size(); }
   int numcon() const { return (int)arow.size(); }
