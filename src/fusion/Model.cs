@@ -2806,7 +2806,7 @@ namespace evnerel.fusion
       int exelen = dim * denom;
 
       int[] zids = new int[dim];
-      for (int i = 0; i < dim; ++i) zids[i] = i;
+      for (int i = 0; i < dim; ++i) zids[i] = n;
 
       long[] zvals = new long[dim];
       for (int i = 0; i < dim; ++i) zvals[i] = 1;

@@ -203,6 +203,7 @@ glp_prob *glpk_build(Task *t, const std::vector<int> &zerorow) {
   }
   for (int j = 0; j < n; ++j) {
     Bnd b = colbnd(t, j);
+    if (isint(t, j)) { b.l = std::ceil(b.l); b.u = std::floor(b.u); }  /* GLPK wants integral bounds */
     glp_set_col_bnds(P, j + 1, type(b), b.lo ? b.l : 0, b.up ? b.u : 0);
     glp_set_obj_coef(P, j + 1, t->c[j]);
     if (isint(t, j)) glp_set_col_kind(P, j + 1, GLP_IV);
