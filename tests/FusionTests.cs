@@ -330,6 +330,7 @@ public class FusionTests
       Assert.Equal("9.0.0", Model.GetVersion());
       Model.Putlicensewait(true);
       Model.Putlicensepath("no-licence-file");
+      Model.Putlicensecode(new[] { 1, 2, 3, 4 });
       Assert.Equal(3, M.GetTask().getnumvar());
 
       using (Model C = M.Clone())

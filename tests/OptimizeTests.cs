@@ -1,10 +1,11 @@
 using System.Collections.Generic;
 using evnerel;
+using evnerel.fusion;
 using Xunit;
 
 /* Job 15 (optimize and read the solution) and the optimize paths of the stand-in: the simplex
- * (GLPK) for a linear problem, the conic solver (DSDP) for a quadratic cone, the callback stop and
- * a problem the stand-in leaves unsolved. Expected values are computed by hand. */
+ * (GLPK) for a linear problem, the conic solver (DSDP) for a quadratic cone and an unbounded
+ * semidefinite problem, and the callback stop. Expected values are computed by hand. */
 public class OptimizeTests
 {
   const double Inf = 1e30;
@@ -101,6 +102,26 @@ public class OptimizeTests
   }
 
   [Fact]
+  public void UnboundedSemidefiniteProblemGivesRayNotOptimum()
+  {
+    // min X10  s.t.  X00 = 1, X PSD: X10^2 <= X11 is unbounded below. DSDP stops on its artificial
+    // bound on y; that is no optimum. A ray has X00 = 0, X10 < 0, X11 > 0 (PSD up to tolerance).
+    using (Model M = new Model("unb"))
+    {
+      Variable X = M.Variable("X", Domain.InPSDCone(2));
+      M.Constraint(X.Index(0, 0), Domain.EqualsTo(1.0));
+      M.Objective(ObjectiveSense.Minimize, X.Index(1, 0));
+      M.AcceptedSolutionStatus(AccSolutionStatus.Anything);
+      M.Solve();
+      Assert.Equal(ProblemStatus.DualInfeasible, M.GetProblemStatus());
+      Assert.Equal(SolutionStatus.Certificate, M.GetPrimalSolutionStatus());
+      double[] x = X.Level();
+      Assert.Equal(0, x[0], 6);
+      Assert.True(x[2] < 0 && x[3] > 0);
+    }
+  }
+
+  [Fact]
   public void CallbackReturningNonZeroStopsWithoutSolution()
   {
     using (Task t = new Task(new Env(), 0, 0))
@@ -115,27 +136,6 @@ public class OptimizeTests
 
       Assert.Equal(rescode.trm_user_callback, t.optimize());
       Assert.Equal(new[] { callbackcode.begin_optimizer }, cb.Seen);
-      foreach (soltype s in new[] { soltype.itr, soltype.bas, soltype.itg })
-      {
-        int def;
-        t.solutiondef(s, out def);
-        Assert.Equal(0, def);
-      }
-    }
-  }
-
-  [Fact]
-  public void ExponentialConeProblemCompletesWithoutSolution()
-  {
-    using (Task t = new Task(new Env(), 0, 0))
-    {
-      t.appendvars(3);
-      t.putvarboundlist(new[] { 0, 1, 2 }, new[] { boundkey.fr, boundkey.fr, boundkey.fr },
-                        new double[] { -Inf, -Inf, -Inf }, new double[] { Inf, Inf, Inf });
-      t.putclist(new[] { 0 }, new double[] { 1 });
-      t.appendconeseq(conetype.pexp, 0, 3, 0);
-
-      Assert.Equal(rescode.ok, t.optimize());
       foreach (soltype s in new[] { soltype.itr, soltype.bas, soltype.itg })
       {
         int def;

@@ -918,6 +918,10 @@ int solve_conic(Run &run, int *trm) {
   /* v = v0 + N z and the multipliers of the LP rows and blocks */
   std::vector<double> y(dummy ? 1 : mm), v(cp.v0);
   DSDPGetY(d, y.data(), (int)y.size());
+  /* DSDP keeps y within artificial bounds: an iterate on them is no optimum */
+  double ylo = 0, yup = 0; bool atbound = false;
+  DSDPGetYBounds(d, &ylo, &yup);
+  if (!dummy) for (double x : y) atbound |= x <= ylo * (1 - 1e-6) || x >= yup * (1 - 1e-6);
   if (!dummy)
     for (int i = 0; i < cp.nv; ++i)
       for (auto &e : cp.Nrow[i]) if (dk[e.first]) v[i] += e.second * y[dk[e.first] - 1];
@@ -957,7 +961,8 @@ int solve_conic(Run &run, int *trm) {
     }
     return worst;
   };
-  if (reason == DSDP_CONVERGED && stype == DSDP_PDFEASIBLE && viol(v, false) <= 1e-6) {
+  if (atbound) t->print(STREAM_LOG, "The solution lies on DSDP's artificial bound %g on y: not optimal.\n", yup);
+  if (reason == DSDP_CONVERGED && stype == DSDP_PDFEASIBLE && !atbound && viol(v, false) <= 1e-6) {
     double resid, dobj, pobj = t->cfix;
     cp.primal(v, s);
     cp.duals(mu, Z, true, s, resid, dobj);
