@@ -333,6 +333,7 @@ public class FusionTests
       Model.Putlicensecode(new[] { 1, 2, 3, 4 });
       Assert.Equal(3, M.GetTask().getnumvar());
 
+      M.Solve();
       using (Model C = M.Clone())
       {
         // Tighten c1 in the clone only: its constant becomes 2, so x + y + 2 <= 4 and the optimum is (2, 0), value 6.

@@ -117,9 +117,8 @@ namespace evnerel.fusion
             Suc = (that.Suc == null ? null : Tools.Arraycopy(that.Suc));
             Y = (that.Y == null ? null : Tools.Arraycopy(that.Y));
 
-            // Unlike the other arrays, Barx and Bars are copied without a null check.
-            Barx = Tools.Arraycopy(that.Barx);
-            Bars = Tools.Arraycopy(that.Bars);
+            Barx = (that.Barx == null ? null : Tools.Arraycopy(that.Barx));
+            Bars = (that.Bars == null ? null : Tools.Arraycopy(that.Bars));
 
             Slx = (that.Slx == null ? null : Tools.Arraycopy(that.Slx));
             Sux = (that.Sux == null ? null : Tools.Arraycopy(that.Sux));
