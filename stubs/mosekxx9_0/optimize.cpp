@@ -84,21 +84,6 @@ void split(double d, int sgn, double &lo, double &up) {
   if (sgn * d >= 0) { lo = d; up = 0; } else { lo = 0; up = -d; }
 }
 
-double dualobj(const Task *t, const Solution &s) {
-  double d = t->cfix;
-  for (int i = 0; i < t->numcon(); ++i) {
-    Bnd b = rowbnd(t, i);
-    if (b.lo) d += b.l * s.slc[i];
-    if (b.up) d -= b.u * s.suc[i];
-  }
-  for (int j = 0; j < t->numvar(); ++j) {
-    Bnd b = colbnd(t, j);
-    if (b.lo) d += b.l * s.slx[j];
-    if (b.up) d -= b.u * s.sux[j];
-  }
-  return d;
-}
-
 /* Symmetric matrix entries (k >= l) of a weighted symmat sum plus block triplets. */
 typedef std::map<IJ, double> SymEntries;
 void addbar(const Task *t, const BarTerm *bt, const SymEntries *blk, SymEntries &out) {
@@ -116,44 +101,6 @@ void addbar(const Task *t, const BarTerm *bt, const SymEntries *blk, SymEntries 
       int k = std::max(kv.first.first, kv.first.second), l = std::min(kv.first.first, kv.first.second);
       out[IJ(k, l)] += kv.second;
     }
-}
-
-/* sum_j <Cbar_j, Xbar_j> for packed (column by column, lower) barx. */
-double barobj(const Task *t, const Solution &s) {
-  double v = 0;
-  for (int j = 0; j < t->numbarvar(); ++j) {
-    SymEntries e;
-    auto it = t->barc.find(j); auto ib = t->barcblk.find(j);
-    addbar(t, it == t->barc.end() ? nullptr : &it->second, ib == t->barcblk.end() ? nullptr : &ib->second, e);
-    int d = t->barvardim[j];
-    for (auto &kv : e) {
-      int k = kv.first.first, l = kv.first.second;
-      if (k >= d) continue;
-      v += kv.second * (k == l ? 1 : 2) * s.barx[j][l * d - l * (l - 1) / 2 + (k - l)];
-    }
-  }
-  return v;
-}
-
-/* xc = A xx (+ sum_j <Abar_ij, Xbar_j>). */
-void computexc(const Task *t, Solution &s) {
-  for (int i = 0; i < t->numcon(); ++i) {
-    double v = 0;
-    for (auto &kv : t->arow[i]) v += kv.second * s.xx[kv.first];
-    s.xc[i] = v;
-  }
-  std::map<IJ, SymEntries> bar;
-  for (auto &kv : t->bara) addbar(t, &kv.second, nullptr, bar[kv.first]);
-  for (auto &kv : t->barablk) addbar(t, nullptr, &kv.second, bar[kv.first]);
-  for (auto &kv : bar) {
-    int i = kv.first.first, j = kv.first.second;
-    if (i >= t->numcon() || j >= t->numbarvar()) continue;
-    int d = t->barvardim[j];
-    for (auto &e : kv.second) {
-      int k = e.first.first, l = e.first.second;
-      if (k < d) s.xc[i] += e.second * (k == l ? 1 : 2) * s.barx[j][l * d - l * (l - 1) / 2 + (k - l)];
-    }
-  }
 }
 
 void setstatus(Task *t, int which, int prosta, int solsta) {
@@ -244,7 +191,7 @@ bool glpk_ray(Task *t, glp_prob *P, Solution &s) {
     }
     if (!ok || (t->sense == SENSE_MAXIMIZE ? obj <= 1e-9 : obj >= -1e-9)) continue;
     for (int j = 0; j < n; ++j) s.xx[j] = std::fabs(d[M + j + 1]) > 1e-12 * big ? dir * d[M + j + 1] / big : 0.0;
-    computexc(t, s);
+    activity(t, s, s.xc);
     return true;
   }
   return false;
@@ -707,7 +654,7 @@ struct Conic {
     for (int j = 0; j < n; ++j) s.xx[j] = v[j];
     for (int j = 0; j < t->numbarvar(); ++j)
       for (size_t q = 0; q < s.barx[j].size(); ++q) s.barx[j][q] = v[boff[j] + q];
-    computexc(t, s);
+    activity(t, s, s.xc);
   }
 };
 
@@ -963,12 +910,11 @@ int solve_conic(Run &run, int *trm) {
   };
   if (atbound) t->print(STREAM_LOG, "The solution lies on DSDP's artificial bound %g on y: not optimal.\n", yup);
   if (reason == DSDP_CONVERGED && stype == DSDP_PDFEASIBLE && !atbound && viol(v, false) <= 1e-6) {
-    double resid, dobj, pobj = t->cfix;
+    double resid, dobj;
     cp.primal(v, s);
     cp.duals(mu, Z, true, s, resid, dobj);
     if (resid > 1e-6 * (1 + bmax)) t->print(STREAM_LOG, "Dual residual %.2e.\n", resid);
-    for (int j = 0; j < cp.n; ++j) pobj += t->c[j] * s.xx[j];
-    t->dinf[D_ITR_PRIMAL_OBJ] = pobj + barobj(t, s);
+    t->dinf[D_ITR_PRIMAL_OBJ] = primalobj(t, s);
     t->dinf[D_ITR_DUAL_OBJ] = dualobj(t, s);
     return finish(PRO_PRIM_AND_DUAL_FEAS, SOLSTA_OPTIMAL);
   }

@@ -396,6 +396,46 @@ static int dualcone(int type) {
   }
 }
 
+/* A xx + sum_j <Abar_ij, Xbar_j>, per constraint i. */
+void activity(const Task *t, const Solution &x, std::vector<double> &ax) {
+  int m = t->numcon(), n = t->numvar();
+  ax.assign(m, 0);
+  for (int i = 0; i < m; ++i)
+    for (auto &e : t->arow[i])
+      if (e.first >= 0 && e.first < n) ax[i] += e.second * x.xx[e.first];
+  for (auto &e : t->bara) {
+    int i = e.first.first, j = e.first.second;
+    if (i >= 0 && i < m && j >= 0 && j < t->numbarvar()) ax[i] += tinner(t, e.second, x.barx[j], t->barvardim[j]);
+  }
+  for (auto &e : t->barablk) {
+    int i = e.first.first, j = e.first.second;
+    if (i >= 0 && i < m && j >= 0 && j < t->numbarvar()) ax[i] += binner(e.second, x.barx[j], t->barvardim[j]);
+  }
+}
+
+double primalobj(const Task *t, const Solution &x) {
+  double s = t->cfix;
+  for (int j = 0; j < t->numvar(); ++j) s += t->c[j] * x.xx[j];
+  for (auto &e : t->barc)
+    if (e.first >= 0 && e.first < t->numbarvar()) s += tinner(t, e.second, x.barx[e.first], t->barvardim[e.first]);
+  for (auto &e : t->barcblk)
+    if (e.first >= 0 && e.first < t->numbarvar()) s += binner(e.second, x.barx[e.first], t->barvardim[e.first]);
+  return s;
+}
+
+double dualobj(const Task *t, const Solution &x) {
+  double s = t->cfix;
+  for (int i = 0; i < t->numcon(); ++i) {
+    if (haslo(bkcon(t, i))) s += x.slc[i] * t->blc[i];
+    if (hasup(bkcon(t, i))) s -= x.suc[i] * t->buc[i];
+  }
+  for (int j = 0; j < t->numvar(); ++j) {
+    if (haslo(bkvar(t, j))) s += x.slx[j] * t->blx[j];
+    if (hasup(bkvar(t, j))) s -= x.sux[j] * t->bux[j];
+  }
+  return s;
+}
+
 /* Everything the violations of one solution need, computed once per call. */
 struct Eval {
   Task *t; Solution *x = nullptr; double sgn;
@@ -404,21 +444,11 @@ struct Eval {
   std::vector<char> incone;   /* variable is a member of some cone */
   Eval(Task *t_, Solution *x_) : t(t_), x(x_), sgn(t_->sense == SENSE_MAXIMIZE ? -1 : 1) {
     int m = t->numcon(), n = t->numvar();
-    ax.assign(m, 0); aty.assign(n, 0); incone.assign(n, 0);
+    activity(t, *x, ax);
+    aty.assign(n, 0); incone.assign(n, 0);
     for (int i = 0; i < m; ++i)
-      for (auto &e : t->arow[i]) {
-        if (e.first < 0 || e.first >= n) continue;
-        ax[i] += e.second * x->xx[e.first];
-        aty[e.first] += e.second * x->y[i];
-      }
-    for (auto &e : t->bara) {
-      int i = e.first.first, j = e.first.second;
-      if (i >= 0 && i < m && j >= 0 && j < t->numbarvar()) ax[i] += tinner(t, e.second, x->barx[j], t->barvardim[j]);
-    }
-    for (auto &e : t->barablk) {
-      int i = e.first.first, j = e.first.second;
-      if (i >= 0 && i < m && j >= 0 && j < t->numbarvar()) ax[i] += binner(e.second, x->barx[j], t->barvardim[j]);
-    }
+      for (auto &e : t->arow[i])
+        if (e.first >= 0 && e.first < n) aty[e.first] += e.second * x->y[i];
     for (auto &c : t->cones)
       for (int j : c.sub) if (j >= 0 && j < n) incone[j] = 1;
   }
@@ -489,27 +519,6 @@ struct Eval {
       if (t->vartype[j] == VT_INT) r = std::max(r, std::fabs(x->xx[j] - std::round(x->xx[j])));
     return r;
   }
-  double pobj() const {
-    double s = t->cfix;
-    for (int j = 0; j < t->numvar(); ++j) s += t->c[j] * x->xx[j];
-    for (auto &e : t->barc)
-      if (e.first >= 0 && e.first < t->numbarvar()) s += tinner(t, e.second, x->barx[e.first], t->barvardim[e.first]);
-    for (auto &e : t->barcblk)
-      if (e.first >= 0 && e.first < t->numbarvar()) s += binner(e.second, x->barx[e.first], t->barvardim[e.first]);
-    return s;
-  }
-  double dobj() const {
-    double s = t->cfix;
-    for (int i = 0; i < t->numcon(); ++i) {
-      if (haslo(bkcon(t, i))) s += x->slc[i] * t->blc[i];
-      if (hasup(bkcon(t, i))) s -= x->suc[i] * t->buc[i];
-    }
-    for (int j = 0; j < t->numvar(); ++j) {
-      if (haslo(bkvar(t, j))) s += x->slx[j] * t->blx[j];
-      if (hasup(bkvar(t, j))) s -= x->sux[j] * t->bux[j];
-    }
-    return s;
-  }
 };
 
 /* ---------- objectives, reduced costs, violations, norms, info ---------- */
@@ -517,14 +526,14 @@ struct Eval {
 MSK_API rescode_t MSK_XX_getprimalobj(void *task, int s, double *obj) {
   Task *t = (Task *)task; Solution *x = nullptr; int r = getsol(t, s, &x);
   if (r) RET(r);
-  *obj = Eval(t, x).pobj();
+  *obj = primalobj(t, *x);
   RET(MSK_RES_OK);
 }
 
 MSK_API rescode_t MSK_XX_getdualobj(void *task, int s, double *obj) {
   Task *t = (Task *)task; Solution *x = nullptr; int r = getsol(t, s, &x);
   if (r) RET(r);
-  *obj = Eval(t, x).dobj();
+  *obj = dualobj(t, *x);
   RET(MSK_RES_OK);
 }
 
@@ -589,7 +598,7 @@ MSK_API rescode_t MSK_XX_getsolutioninfo(void *task, int s, double *pobj, double
   Task *t = (Task *)task; Solution *x = nullptr; int r = getsol(t, s, &x);
   if (r) RET(r);
   Eval ev(t, x);
-  *pobj = ev.pobj(); *dobj = ev.dobj();
+  *pobj = primalobj(t, *x); *dobj = dualobj(t, *x);
   *pviolcon = maxover(t->numcon(), [&](int i) { return ev.pcon(i); });
   *pviolvar = maxover(t->numvar(), [&](int i) { return ev.pvar(i); });
   *pviolbarvar = maxover(t->numbarvar(), [&](int i) { return ev.pbar(i); });

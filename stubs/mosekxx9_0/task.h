@@ -157,6 +157,11 @@ struct Task {
   }
 };
 
+/* Values of a solution of the stored problem (solution.cpp). */
+void activity(const Task *t, const Solution &x, std::vector<double> &ax);  /* A xx + sum_j <Abar_ij, Xbar_j> */
+double primalobj(const Task *t, const Solution &x);   /* c'xx + sum_j <Cbar_j, Xbar_j> + cfix */
+double dualobj(const Task *t, const Solution &x);     /* bounds times their duals + cfix */
+
 /* Validity checks used by most entry points. */
 static inline bool validsol(int s) { return s >= 0 && s < NUM_SOL; }
 
