@@ -57,10 +57,6 @@ namespace evnerel
         task.handle_res(res_);
         env_ref = task.env_ref;
       }
-      // The clone must never call back into the source's streams or callback.
-      for (int i = 0; i < 4; ++i)
-        MSK_XX_unlinkfuncfromtaskstream(native_task, (streamtype)i);
-      MSK_XX_putcallbackfunc(native_task, null, IntPtr.Zero);
       init_plumbing();
     }
 
