@@ -43,8 +43,6 @@ public abstract class BaseExpression : Expression
     int nnz = rs.Popi32();
     bool hassp = rs.Popi32() != 0;
   
-    int n = 1;
-    for (int j = 0; j < nd; j++) n*=dims[j];
     long[] wi64 = new long[nnz];
     int[] ptr = new int[nelem+1];
     double[] cof = new double[nelem];
