@@ -723,7 +723,7 @@ namespace evnerel
           if (subj != null)
           {
             if (!num_)
-              _tmp_num = subj.Length;
+              { _tmp_num = subj.Length; num_ = true; }
             else if (_tmp_num != subj.Length) throw new ArrayLengthException("getvartypelist","subj");
           }}}
         if (subj == null) throw new NullArrayException(@"Array argument ""subj"" may not be null");
@@ -763,19 +763,19 @@ namespace evnerel
           if (buc != null)
           {
             if (!numcon_)
-              _tmp_numcon = buc.Length;
+              { _tmp_numcon = buc.Length; numcon_ = true; }
             else if (_tmp_numcon != buc.Length) throw new ArrayLengthException("inputdata","buc");
           }
           if (blc != null)
           {
             if (!numcon_)
-              _tmp_numcon = blc.Length;
+              { _tmp_numcon = blc.Length; numcon_ = true; }
             else if (_tmp_numcon != blc.Length) throw new ArrayLengthException("inputdata","blc");
           }
           if (bkc != null)
           {
             if (!numcon_)
-              _tmp_numcon = bkc.Length;
+              { _tmp_numcon = bkc.Length; numcon_ = true; }
             else if (_tmp_numcon != bkc.Length) throw new ArrayLengthException("inputdata","bkc");
           }}}
         // The variable count is likewise taken from the lengths of c, the variable bound arrays
@@ -784,37 +784,37 @@ namespace evnerel
           if (c != null)
           {
             if (!numvar_)
-              _tmp_numvar = c.Length;
+              { _tmp_numvar = c.Length; numvar_ = true; }
             else if (_tmp_numvar != c.Length) throw new ArrayLengthException("inputdata","c");
           }
           if (bux != null)
           {
             if (!numvar_)
-              _tmp_numvar = bux.Length;
+              { _tmp_numvar = bux.Length; numvar_ = true; }
             else if (_tmp_numvar != bux.Length) throw new ArrayLengthException("inputdata","bux");
           }
           if (blx != null)
           {
             if (!numvar_)
-              _tmp_numvar = blx.Length;
+              { _tmp_numvar = blx.Length; numvar_ = true; }
             else if (_tmp_numvar != blx.Length) throw new ArrayLengthException("inputdata","blx");
           }
           if (bkx != null)
           {
             if (!numvar_)
-              _tmp_numvar = bkx.Length;
+              { _tmp_numvar = bkx.Length; numvar_ = true; }
             else if (_tmp_numvar != bkx.Length) throw new ArrayLengthException("inputdata","bkx");
           }
           if (aptrb != null)
           {
             if (!numvar_)
-              _tmp_numvar = aptrb.Length;
+              { _tmp_numvar = aptrb.Length; numvar_ = true; }
             else if (_tmp_numvar != aptrb.Length) throw new ArrayLengthException("inputdata","aptrb");
           }
           if (aptre != null)
           {
             if (!numvar_)
-              _tmp_numvar = aptre.Length;
+              { _tmp_numvar = aptre.Length; numvar_ = true; }
             else if (_tmp_numvar != aptre.Length) throw new ArrayLengthException("inputdata","aptre");
           }}}
         // All null checks run before the native call, so no part of the problem reaches the engine

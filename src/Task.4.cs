@@ -52,8 +52,8 @@ namespace evnerel {
         int idx_len_200 = 0;
         int idx_len_466 = 0;
         
-        // The matrix count comes from the array lengths. When both dims and nz are given, num ends
-        // up as the length of nz, because that block runs last.
+        // The matrix count comes from the array lengths. When both dims and nz are given, their
+        // lengths must agree.
         if ((dims != null || nz != null))
         {
           bool param_err=false;
@@ -61,14 +61,14 @@ namespace evnerel {
           if (dims != null)
           {
             if (!param_err)
-              num = dims.Length;
+              { num = dims.Length; param_err = true; }
             else if (num != dims.Length) throw new ArrayLengthException("appendsparsesymmatlist","dims");
           }
           
           if (nz != null)
           {
             if (!param_err)
-              num = nz.Length;
+              { num = nz.Length; param_err = true; }
             else if (num != nz.Length) throw new ArrayLengthException("appendsparsesymmatlist","nz");
           }
           
@@ -663,8 +663,7 @@ namespace evnerel {
         System.IntPtr task_ = Native;
         int numqcnz = 0;
         
-        // When several of these arrays are given, the count ends up as the length of the last
-        // non-null one in the order qcsubi, qcsubj, qcval.
+        // When several of these arrays are given, their lengths must agree.
         if ((qcsubi != null || qcsubj != null || qcval != null))
         {
           bool param_err=false;
@@ -672,21 +671,21 @@ namespace evnerel {
           if (qcsubi != null)
           {
             if (!param_err)
-              numqcnz = qcsubi.Length;
+              { numqcnz = qcsubi.Length; param_err = true; }
             else if (numqcnz != qcsubi.Length) throw new ArrayLengthException("putqcon","qcsubi");
           }
           
           if (qcsubj != null)
           {
             if (!param_err)
-              numqcnz = qcsubj.Length;
+              { numqcnz = qcsubj.Length; param_err = true; }
             else if (numqcnz != qcsubj.Length) throw new ArrayLengthException("putqcon","qcsubj");
           }
           
           if (qcval != null)
           {
             if (!param_err)
-              numqcnz = qcval.Length;
+              { numqcnz = qcval.Length; param_err = true; }
             else if (numqcnz != qcval.Length) throw new ArrayLengthException("putqcon","qcval");
           }
           
@@ -776,7 +775,7 @@ namespace evnerel {
     public void putqconk(int k,int[] qcsubi,int[] qcsubj,double[] qcval)
     {
       // This replaces the terms of constraint k only. The count comes from the lengths of qcsubi,
-      // qcsubj and qcval, with the last non-null one deciding.
+      // qcsubj and qcval, which must agree.
       lock(this)
       {
         rescode res_ = rescode.ok;
@@ -791,21 +790,21 @@ namespace evnerel {
           if (qcsubi != null)
           {
             if (!param_err)
-              numqcnz = qcsubi.Length;
+              { numqcnz = qcsubi.Length; param_err = true; }
             else if (numqcnz != qcsubi.Length) throw new ArrayLengthException("putqconk","qcsubi");
           }
           
           if (qcsubj != null)
           {
             if (!param_err)
-              numqcnz = qcsubj.Length;
+              { numqcnz = qcsubj.Length; param_err = true; }
             else if (numqcnz != qcsubj.Length) throw new ArrayLengthException("putqconk","qcsubj");
           }
           
           if (qcval != null)
           {
             if (!param_err)
-              numqcnz = qcval.Length;
+              { numqcnz = qcval.Length; param_err = true; }
             else if (numqcnz != qcval.Length) throw new ArrayLengthException("putqconk","qcval");
           }
           
@@ -883,7 +882,7 @@ namespace evnerel {
     public void putqobj(int[] qosubi,int[] qosubj,double[] qoval)
     {
       // This replaces all objective quadratic terms. The count is taken from the array lengths,
-      // with qoval's length deciding when all three are given.
+      // which must agree.
       lock(this)
       {
         rescode res_ = rescode.ok;
@@ -898,21 +897,21 @@ namespace evnerel {
           if (qosubi != null)
           {
             if (!param_err)
-              numqonz = qosubi.Length;
+              { numqonz = qosubi.Length; param_err = true; }
             else if (numqonz != qosubi.Length) throw new ArrayLengthException("putqobj","qosubi");
           }
           
           if (qosubj != null)
           {
             if (!param_err)
-              numqonz = qosubj.Length;
+              { numqonz = qosubj.Length; param_err = true; }
             else if (numqonz != qosubj.Length) throw new ArrayLengthException("putqobj","qosubj");
           }
           
           if (qoval != null)
           {
             if (!param_err)
-              numqonz = qoval.Length;
+              { numqonz = qoval.Length; param_err = true; }
             else if (numqonz != qoval.Length) throw new ArrayLengthException("putqobj","qoval");
           }
           
@@ -1239,8 +1238,8 @@ namespace evnerel {
     /// </param>
     public void putvartypelist(int[] subj,variabletype[] vartype)
     {
-      // The pair count is taken from the lengths of subj and vartype; when both are given, the
-      // length of vartype decides.
+      // The pair count is taken from the lengths of subj and vartype; when both are given, their
+      // lengths must agree.
       lock(this)
       {
         rescode res_ = rescode.ok;
@@ -1255,14 +1254,14 @@ namespace evnerel {
           if (subj != null)
           {
             if (!param_err)
-              num = subj.Length;
+              { num = subj.Length; param_err = true; }
             else if (num != subj.Length) throw new ArrayLengthException("putvartypelist","subj");
           }
           
           if (vartype != null)
           {
             if (!param_err)
-              num = vartype.Length;
+              { num = vartype.Length; param_err = true; }
             else if (num != vartype.Length) throw new ArrayLengthException("putvartypelist","vartype");
           }
           

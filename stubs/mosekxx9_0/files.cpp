@@ -49,11 +49,6 @@ const char *const ct_names[] = {"quad", "rquad", "pexp", "dexp", "ppow", "dpow",
 const char *const vt_names[] = {"cont", "int"};
 const char *const sense_names[] = {"min", "max"};
 const char *const sk_names[] = {"unk", "bas", "supbas", "low", "upr", "fix", "inf"};
-const char *const prosta_names[] = {"unknown", "prim_and_dual_feas", "prim_feas", "dual_feas",
-  "prim_infeas", "dual_infeas", "prim_and_dual_infeas", "ill_posed", "prim_infeas_or_unbounded"};
-const char *const solsta_names[] = {"unknown", "optimal", "prim_feas", "dual_feas",
-  "prim_and_dual_feas", "prim_infeas_cer", "dual_infeas_cer", "prim_illposed_cer",
-  "dual_illposed_cer", "integer_optimal"};
 const char *const HEADER = "evnerel-task";
 const int FORMAT_EXTENSION = 0, FORMAT_TASK = 5, COMPRESS_NONE = 0, COMPRESS_FREE = 1;
 

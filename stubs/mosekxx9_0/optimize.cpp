@@ -39,13 +39,6 @@ enum { CB_BEGIN_CONIC = 1, CB_BEGIN_MIO = 11, CB_BEGIN_OPTIMIZER = 12, CB_BEGIN_
 /* problemtype */
 enum { PT_LO = 0, PT_QO = 1, PT_QCQO = 2, PT_CONIC = 3, PT_MIXED = 4 };
 
-const char *const prostaname[] = {"unknown", "primal and dual feasible", "primal feasible", "dual feasible",
-  "primal infeasible", "dual infeasible", "primal and dual infeasible", "ill posed",
-  "primal infeasible or unbounded"};
-const char *const solstaname[] = {"unknown", "optimal", "primal feasible", "dual feasible",
-  "primal and dual feasible", "primal infeasibility certificate", "dual infeasibility certificate",
-  "primal illposed certificate", "dual illposed certificate", "integer optimal"};
-
 typedef std::chrono::steady_clock Clock;
 
 /* One run of optimize: the task, the start time and whether the callback asked to stop. */
@@ -1026,7 +1019,7 @@ static int optimize(Task *t, int *trmcode) {
     if (t->sol[s].defined)
       t->print(STREAM_LOG, "%s solution: problem status %s, solution status %s.\n",
                s == SOL_ITR ? "Interior" : s == SOL_BAS ? "Basic" : "Integer",
-               prostaname[t->sol[s].prosta], solstaname[t->sol[s].solsta]);
+               prosta_names[t->sol[s].prosta], solsta_names[t->sol[s].solsta]);
   t->print(STREAM_LOG, "Optimizer terminated. Time: %.3f s.\n", t->dinf[D_OPTIMIZER_TIME]);
   if (!run.stopped) run.cb(CB_END_OPTIMIZER);
   *trmcode = trm;

@@ -629,18 +629,14 @@ MSK_API rescode_t MSK_XX_getdualsolutionnorms(void *task, int s, double *nrmy, d
 
 /* ---------- summary ---------- */
 
-static const char *prostaname(int p) {
-  static const char *n[] = {"UNKNOWN", "PRIMAL_AND_DUAL_FEASIBLE", "PRIMAL_FEASIBLE", "DUAL_FEASIBLE",
-                            "PRIMAL_INFEASIBLE", "DUAL_INFEASIBLE", "PRIMAL_AND_DUAL_INFEASIBLE", "ILL_POSED",
-                            "PRIMAL_INFEASIBLE_OR_UNBOUNDED"};
-  return p >= 0 && p <= 8 ? n[p] : "?";
-}
-static const char *solstaname(int p) {
-  static const char *n[] = {"UNKNOWN", "OPTIMAL", "PRIMAL_FEASIBLE", "DUAL_FEASIBLE", "PRIMAL_AND_DUAL_FEASIBLE",
-                            "PRIMAL_INFEASIBLE_CERTIFICATE", "DUAL_INFEASIBLE_CERTIFICATE",
-                            "PRIMAL_ILLPOSED_CERTIFICATE", "DUAL_ILLPOSED_CERTIFICATE", "INTEGER_OPTIMAL"};
-  return p >= 0 && p <= 9 ? n[p] : "?";
-}
+const char *const prosta_names[] = {"unknown", "prim_and_dual_feas", "prim_feas", "dual_feas",
+  "prim_infeas", "dual_infeas", "prim_and_dual_infeas", "ill_posed", "prim_infeas_or_unbounded"};
+const char *const solsta_names[] = {"unknown", "optimal", "prim_feas", "dual_feas",
+  "prim_and_dual_feas", "prim_infeas_cer", "dual_infeas_cer", "prim_illposed_cer",
+  "dual_illposed_cer", "integer_optimal"};
+
+static const char *prostaname(int p) { return p >= 0 && p <= 8 ? prosta_names[p] : "?"; }
+static const char *solstaname(int s) { return s >= 0 && s <= 9 ? solsta_names[s] : "?"; }
 
 MSK_API rescode_t MSK_XX_solutionsummary(void *task, int whichstream) {
   Task *t = (Task *)task;

@@ -165,6 +165,11 @@ double dualobj(const Task *t, const Solution &x);     /* bounds times their dual
 /* Validity checks used by most entry points. */
 static inline bool validsol(int s) { return s >= 0 && s < NUM_SOL; }
 
+/* Status names as the C# enums prosta and solsta spell them (solution.cpp): in the log, the
+ * summary and solution files. */
+extern const char *const prosta_names[];
+extern const char *const solsta_names[];
+
 /* Parameter tables (params.cpp): names are MSK_IPAR_/MSK_DPAR_/MSK_SPAR_ + upper-case enum name. */
 extern const char *const ipar_names[];
 extern const int num_ipar;
