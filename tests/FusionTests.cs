@@ -144,6 +144,30 @@ public class FusionTests
       M.Solve();
       Assert.Equal(1.0, v.Level()[1], 4);
     }
+    using (Model M = new Model())
+    {
+      // After a PSD variable: a 3x3 LinPSD variable fixed to the lower triangle, row by row, of
+      // [[2,1,0],[1,2,1],[0,1,2]]; two 2x2 LinPSD matrices along axis 0 of w, max w(1,0) + w(1,1)
+      // with diagonals (1,1) and (4,1): 1 + 2; (s-2, -1, s-2) LinPSD with max -s: s = 3.
+      Variable X = M.Variable("X", Domain.InPSDCone(2));
+      M.Constraint(Expr.Add(X.Index(0, 0), X.Index(1, 1)), Domain.EqualsTo(1.0));
+      Variable v = M.Variable("v", Domain.IsLinPSD(3));
+      M.Constraint(v, Domain.EqualsTo(new[] { 2.0, 1, 2, 0, 1, 2 }));
+      Variable w = M.Variable("w", new[] { 3, 2 }, Domain.Unbounded());
+      M.Constraint(w, Domain.IsLinPSD());
+      M.Constraint(w.Pick(new int[,] { { 0, 0 }, { 2, 0 }, { 0, 1 }, { 2, 1 } }), Domain.EqualsTo(new[] { 1.0, 1, 4, 1 }));
+      Variable s = M.Variable("s", Domain.Unbounded());
+      Constraint c = M.Constraint(Expr.Vstack(Expr.Sub(s, 2.0), Expr.ConstTerm(-1.0), Expr.Sub(s, 2.0)), Domain.IsLinPSD(2));
+      M.Objective(ObjectiveSense.Maximize, Expr.Sub(Expr.Add(w.Index(1, 0), w.Index(1, 1)), s));
+      M.Solve();
+      Assert.Equal(new[] { 2.0, 1, 2, 0, 1, 2 }, Round(v.Level(), 4));
+      Assert.Equal(new[] { 1.0, 2.0 }, Round(w.Slice(new[] { 1, 0 }, new[] { 2, 2 }).Level(), 4));
+      Assert.Equal(3.0, s.Level()[0], 4);
+      Assert.Equal(new[] { 1.0, -1, 1 }, Round(c.Level(), 4));
+      Assert.Equal(new[] { -0.5, -1, -0.5 }, Round(c.Dual(), 4));
+      Assert.Equal(new[] { 3, 2 }, M.Variable("u", Domain.IsLinPSD(2, 2)).GetShape());
+      Assert.Throws<DimensionError>(() => M.Variable("z", new[] { 5 }, Domain.IsLinPSD()));
+    }
   }
 
   [Fact]

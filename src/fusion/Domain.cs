@@ -633,7 +633,7 @@ namespace evnerel.fusion  {
     /// @return The instance.
     ///
     /// </summary>
-    public static LinPSDDomain IsLinPSD(int n, int m) { return new LinPSDDomain(Set.Make(n * (n + 1) / 2, m)); }
+    public static LinPSDDomain IsLinPSD(int n, int m) { return new LinPSDDomain(Set.Make(n * (n + 1) / 2, m), 0); }
 
     /// <summary>
     /// Constructs a LinPSDDomain instance representing the cone of vectors

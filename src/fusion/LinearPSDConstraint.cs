@@ -60,5 +60,18 @@ namespace evnerel.fusion
 		{
 			return new LinearPSDConstraint(this,m);
 		}
+
+		/// <summary>
+		/// The dual of the vector constraint is the row dual y: the slack entries that Level reads
+		/// hold half of it off the diagonal.
+		/// </summary>
+		public override double[] Dual()
+		{
+			double[] y = GetModel().GetSolution_y(SolutionType.Default);
+			double[] result = new double[this.Nativeidxs.Length];
+			for (int i = 0; i < result.Length; ++i)
+				result[i] = y[this.Nativeidxs[i]];
+			return result;
+		}
 	}
 }

@@ -2141,7 +2141,7 @@ namespace evnerel.fusion
 
       int[] shape = (shp != null) ? shp : dom.Shape;
       if (shape == null) throw new DimensionError("Missing shape for variable");
-      if (!Set.Match(dom.Shape, shape)) throw new DimensionError("Mismatching shape and domain");
+      if (dom.Shape != null && !Set.Match(dom.Shape, shape)) throw new DimensionError("Mismatching shape and domain");
 
       int d = shape.Length;
       int cdim = dom.Conedim;
@@ -2172,9 +2172,9 @@ namespace evnerel.fusion
           for (int k = 0, kEnd = j + 1; k < kEnd; ++k)
             for (int l = 0, lEnd = inner_sz; l < lEnd; ++l)
             {
-              // Element (j,k) of the packed lower triangle sits at column-major offset j(2n-j-1)/2
-              // + k inside each matrix block; for example, with n=3, (1,0) gives offset 2.
-              subj[vp] = Natbarvar_ptr[i * inner_sz + l] + (j * (2 * n - j - 1) / 2 + k);
+              // Element (j,k) of the packed lower triangle sits at column-major offset
+              // k(2n-k+1)/2 + j-k inside its matrix; for example, with n=3, (2,0) gives offset 2.
+              subj[vp] = Natbarvar_ptr[vidxs[i * inner_sz + l]] + (k * (2 * n - k + 1) / 2 + j - k);
               ++vp;
             }
 
@@ -2820,6 +2820,7 @@ namespace evnerel.fusion
       int[] barcs = new int[dim];
       int[] barrs = new int[dim];
       int[] barxs = new int[exelen];
+      int[] barps = new int[exelen];
       {
         int nn = 0;
         for (int i = 0; i < outer_sz; ++i)
@@ -2827,12 +2828,14 @@ namespace evnerel.fusion
             for (int k = 0; k <= j; ++k)
               for (int l = 0; l < inner_sz; ++l)
               {
-                // Each triangle entry of each matrix maps to the bar variable i*inner_sz+l,
-                // relative to the new block.
-                barxs[nn] = i * inner_sz + l;
+                // Each triangle entry of each matrix maps to the task's bar variable of matrix
+                // i*inner_sz+l and to the symmetric matrix of its position (j,k) in the triangle.
+                barxs[nn] = barids[i * inner_sz + l];
+                barps[nn] = j * (j + 1) / 2 + k;
 
-                barcs[nn] = j;
-                barrs[nn] = k;
+                barcs[barps[nn]] = j;
+                barrs[barps[nn]] = k;
+                Natconmap_slackidx[vidxs[nn]] = -(Natbarvar_ptr[barxs[nn]] + k * (2 * n - k + 1) / 2 + j - k) - 1;
                 ++nn;
               }
       }
@@ -2854,8 +2857,10 @@ namespace evnerel.fusion
         Natconmap_ub[vidxs[i]] = 0.0;
 
       long[] barvals = Task_appendsymmatlist(zids, zvals, barcs, barrs, alpha);
+      long[] barmats = new long[exelen];
+      for (int i = 0; i < exelen; ++i) barmats[i] = barvals[barps[i]];
 
-      Task_putbaraijlist(vidxs, barxs, barvals);
+      Task_putbaraijlist(vidxs, barxs, barmats);
 
       double[] zero = new double[vidxs.Length];
       for (int j = 0, jEnd = vidxs.Length; j < jEnd; ++j)
