@@ -34,9 +34,9 @@ public class FusionTests
       Assert.Equal(12.0, M.PrimalObjValue(), 6);
       Assert.Equal(12.0, M.DualObjValue(), 6);
       // The shadow price of c1 is 3, c2 is slack, and y has reduced cost 2 - 3 = -1.
-      Assert.Equal(3.0, Math.Abs(c1.Dual()[0]), 6);
+      Assert.Equal(3.0, c1.Dual()[0], 6);
       Assert.Equal(0.0, c2.Dual()[0], 6);
-      Assert.Equal(1.0, Math.Abs(y.Dual()[0]), 6);
+      Assert.Equal(-1.0, y.Dual()[0], 6);
       Assert.Equal(SolutionStatus.Optimal, M.GetPrimalSolutionStatus());
       Assert.Equal(ProblemStatus.PrimalAndDualFeasible, M.GetProblemStatus());
     }
@@ -64,7 +64,7 @@ public class FusionTests
     using (Model M = new Model("knapsack"))
     {
       Variable b = M.Variable("b", 3, Domain.Binary());
-      M.Constraint(Expr.Dot(new[] { 2.0, 3.0, 1.0 }, b), Domain.LessThan(5.0));
+      Constraint c = M.Constraint(Expr.Dot(new[] { 2.0, 3.0, 1.0 }, b), Domain.LessThan(5.0));
       Variable z = M.Variable("z", Domain.InRange(0.0, 2.5));
       z.MakeInteger();
       M.Objective(ObjectiveSense.Maximize, Expr.Add(Expr.Dot(new[] { 5.0, 4.0, 3.0 }, b), z));
@@ -73,6 +73,8 @@ public class FusionTests
       Assert.Equal(2.0, z.Level()[0], 6);
       Assert.Equal(11.0, M.PrimalObjValue(), 6);
       Assert.Equal(SolutionStatus.Optimal, M.GetPrimalSolutionStatus(SolutionType.Integer));
+      Assert.Equal(5.0, c.Level()[0], 6);
+      Assert.Throws<SolutionError>(() => b.Dual());
 
       z.MakeContinuous();
       M.Constraint(Expr.Sum(b), Domain.LessThan(0.0));
@@ -107,6 +109,20 @@ public class FusionTests
       M.Solve();
       Assert.Equal(2.0, r.Level()[0], 4);
       Assert.Equal(SolutionStatus.Optimal, M.GetPrimalSolutionStatus());
+    }
+    using (Model M = new Model())
+    {
+      // Two cones of size 3 on the last axis of W, two of size 3 on axis 0 of V; the members
+      // other than the first are fixed to 1, so each first member is sqrt(2).
+      Variable W = M.Variable("W", Domain.InQCone(2, 3));
+      Variable V = M.Variable("V", new[] { 3, 2 }, Domain.Axis(Domain.InQCone(), 0));
+      M.Constraint(W.Slice(new[] { 0, 1 }, new[] { 2, 3 }), Domain.EqualsTo(1.0));
+      M.Constraint(V.Slice(new[] { 1, 0 }, new[] { 3, 2 }), Domain.EqualsTo(1.0));
+      M.Objective(ObjectiveSense.Minimize, Expr.Add(Expr.Sum(W), Expr.Sum(V)));
+      M.Solve();
+      Assert.Equal(4, M.GetTask().getnumcone());
+      Assert.Equal(new[] { 1.4142, 1, 1, 1.4142, 1, 1 }, Round(W.Level(), 4));
+      Assert.Equal(new[] { 1.4142, 1.4142, 1, 1, 1, 1 }, Round(V.Level(), 4));
     }
   }
 
@@ -177,9 +193,11 @@ public class FusionTests
     {
       Variable e = M.Variable("e", 3, Domain.InPExpCone());
       Variable p = M.Variable("p", 3, Domain.InPPowerCone(0.3));
+      Variable E = M.Variable("E", Domain.InPExpCone(2));
       M.Constraint(Expr.Vstack(e.Index(0), p.Index(0), 1.0), Domain.InDExpCone());
       M.Constraint(Expr.Vstack(1.0, e.Index(1), p.Index(2)), Domain.InDPowerCone(0.6));
       M.Objective(ObjectiveSense.Minimize, Expr.Add(e.Index(0), p.Index(0)));
+      Assert.Equal(6, M.GetTask().getnumcone());
       M.Solve();
       int defined;
       foreach (soltype s in new[] { soltype.itr, soltype.bas, soltype.itg })
@@ -210,6 +228,8 @@ public class FusionTests
       check(new double[] { -1 }, Expr.Dot(new[] { 1.0, -1.0 }, y));
       check(new double[] { 5, 6, 10, 12 }, Expr.Outer(new[] { 1.0, 2.0 }, y));
       check(new double[] { 5, 10, 6, 12 }, Expr.Outer(Expr.Mul(1.0, y), new[] { 1.0, 2.0 }));
+      check(new double[] { 5, 6, 10, 12, 15, 18 }, Expr.Outer(new[] { 1.0, 2.0, 3.0 }, Expr.Add(y, 0.0)));
+      check(new double[] { 7, 4, 15, 8 }, Expr.Mul(Expr.Add(x, 0.0), Matrix.Sparse(2, 2, new[] { 0, 1, 1 }, new[] { 0, 0, 1 }, new[] { 1.0, 3.0, 2.0 })));
       check(new double[] { 5, 5, 6, 6 }, Expr.Stack(new Expression[][] { new Expression[] { y, y } }));
       check(new double[] { 5, 6, -5, -6 }, Expr.Vstack(y, Expr.Neg(y)));
       check(new double[] { 1, 2, 5, 3, 4, 6 }, Expr.Hstack(x, Expr.Reshape(y, 2, 1)));
@@ -248,7 +268,7 @@ public class FusionTests
     using (Model M = new Model())
     {
       Variable x = M.Variable("x", 2, Domain.GreaterThan(0.0));
-      M.Constraint(Expr.Sum(x), Domain.LessThan(-1.0));
+      Constraint c = M.Constraint(Expr.Sum(x), Domain.LessThan(-1.0));
       M.Objective(ObjectiveSense.Minimize, Expr.Sum(x));
       x.SetLevel(new[] { 0.25, 0.75 });
       M.FlushSolutions();
@@ -259,6 +279,8 @@ public class FusionTests
       M.Solve();
       Assert.Equal(ProblemStatus.PrimalInfeasible, M.GetProblemStatus());
       Assert.Throws<SolutionError>(() => x.Level());
+      M.AcceptedSolutionStatus(AccSolutionStatus.Certificate);
+      Assert.Equal(-1.0, c.Dual()[0], 6);
       M.AcceptedSolutionStatus(AccSolutionStatus.Anything);
       Assert.Equal(2, x.Level().Length);
       Assert.Equal(SolutionStatus.Undefined, M.GetPrimalSolutionStatus(SolutionType.Interior));
@@ -276,6 +298,10 @@ public class FusionTests
       int len;
       Assert.Equal("model.txt", M.GetTask().getstrparam(sparam.data_file_name, out len));
       Assert.Throws<ParameterError>(() => M.SetSolverParam("numThreads", -1));
+      Assert.Throws<ParameterError>(() => M.SetSolverParam("numThreads", "four"));
+      Assert.Throws<ParameterError>(() => M.SetSolverParam("intpntTolRelGap", "small"));
+      M.SetSolverParam("numThreads", "4");
+      M.SetSolverParam("intpntTolRelGap", "1e-8");
       Assert.Throws<ParameterError>(() => M.SetSolverParam("noSuchParameter", 1));
     }
   }

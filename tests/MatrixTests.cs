@@ -31,6 +31,8 @@ public class MatrixTests
 
     Assert.Equal(new double[] { 0, 2, 0, 0, 0, 2, 0, 0, 0 }, Matrix.Diag(3, 2.0, 1).GetDataAsArray());
     Assert.Equal(new double[] { 0, 0, 5, 0, 5, 0, 5, 0, 0 }, Matrix.Antidiag(3, 5.0).GetDataAsArray());
+    Assert.Equal(new double[] { 0, 1, 0, 2, 0, 0, 0, 0, 0 }, Matrix.Antidiag(new double[] { 1, 2 }, 1).GetDataAsArray());
+    Assert.Equal(new double[] { 0, 0, 0, 0, 0, 1, 0, 2, 0 }, Matrix.Antidiag(new double[] { 1, 2 }, -1).GetDataAsArray());
     Assert.Equal(new double[] { 1, 0, 0, 1 }, Matrix.Eye(2).GetDataAsArray());
     Assert.Equal(4L, Matrix.Ones(2, 2).NumNonzeros());
 

@@ -1250,17 +1250,14 @@ public sealed class Expr : BaseExpression
         return Dot(e, c1);
     }
     /// <summary>
-    /// e must be 1-D with the same length as a. The result has shape (a.Length, e length), because
-    /// the transposed layout is chosen.
+    /// e must be 1-D. The result has shape (a.Length, e length), because the transposed layout is
+    /// chosen.
     /// </summary>
     public static Expression Outer(double[] a, Expression e)
     {
         int[] eshp = e.GetShape();
         if (eshp.Length != 1)
             throw new DimensionError("Arguments must be one-dimensional");
-
-        if (eshp[0] != a.Length)
-            throw new DimensionError("Argument lengths do not match");
 
         FlatExpr fe = e.Eval();
 

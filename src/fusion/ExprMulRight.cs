@@ -280,10 +280,13 @@ namespace evnerel.fusion
 			            int sporig_ = !newsp ? rs.Alloci64(total_numacc) : rs.Sp_base;
 			            int cofbase_ = rs.Cof_base;
 			            int bfixbase_ = rs.Bfix_base;
+			            int shbase_ = rs.Shape_base;
 
 			            int[] rsi32 = rs.I32;
 			            long[] rsi64 = rs.I64;
 			            double[] rsf64 = rs.F64;
+			            rsi32[shbase_] = dim0;
+			            rsi32[shbase_ + (1)] = Mdim1;
 
 			            int accnz = 0;
 			            int acca = 0;

@@ -332,24 +332,25 @@ namespace evnerel.fusion
 			int nd = d.Length + absk;
 			int nb = d.Length;
 			
-			if (k >= 0)
+			if (k < 0)
 			{
-				// For k >= 0, rows run k..k+nb-1 while columns run downward from nb+k-1 to k.
-				// Example: nb=3, k=1 places entries at (1,3), (2,2) and (3,1) in a 4x4 matrix.
-				int[] sijs = Utils.Tools.Range(k, nb + k);
+				// For k < 0 (below), rows run |k|..|k|+nb-1 while columns run downward from
+				// nb+|k|-1 to |k|. Example: nb=3, k=-1 places entries at (1,3), (2,2) and (3,1) in
+				// a 4x4 matrix.
+				int[] sijs = Utils.Tools.Range(absk, nb + absk);
 				int[] sjs = new int[nb + 1 - 1];
 				{
 					for (int itemp = 1, jtemp = nb + 1; itemp < jtemp; itemp++)
 					{
-						sjs[itemp - 1] = nb + k - itemp;
+						sjs[itemp - 1] = nb + absk - itemp;
 					}
 				}
 				return new SparseMatrix(nd, nd, sijs, sjs, d);
 			}
 			else
 			{
-				// For k < 0, rows run 0..nb-1 and columns run from nb-1 down to 0. Example: nb=3,
-				// k=-1 places entries at (0,2), (1,1) and (2,0) in a 4x4 matrix.
+				// For k >= 0 (above), rows run 0..nb-1 and columns run from nb-1 down to 0.
+				// Example: nb=3, k=1 places entries at (0,2), (1,1) and (2,0) in a 4x4 matrix.
 				int[] sijs = Utils.Tools.Range(0, nb);
 				int[] sjs = new int[nb + 1 - 1];
 				{

@@ -887,7 +887,7 @@ namespace evnerel.fusion
     }
 
     protected internal virtual double[] GetSolution_bars(SolutionType which) { return Get_sol_cache(which, false).Bars; }
-    protected internal virtual double[] GetSolution_barx(SolutionType which) { return Get_sol_cache(which, false).Barx; }
+    protected internal virtual double[] GetSolution_barx(SolutionType which) { return Get_sol_cache(which, true).Barx; }
     protected internal virtual double[] GetSolution_y(SolutionType which) { return Get_sol_cache(which, false).Y; }
     protected internal virtual double[] GetSolution_xc(SolutionType which) { return Get_sol_cache(which, true).Xc; }
     protected internal virtual double[] GetSolution_snx(SolutionType which) { return Get_sol_cache(which, false).Snx; }
@@ -895,7 +895,7 @@ namespace evnerel.fusion
     protected internal virtual double[] GetSolution_slc(SolutionType which) { return Get_sol_cache(which, false).Slc; }
     protected internal virtual double[] GetSolution_sux(SolutionType which) { return Get_sol_cache(which, false).Sux; }
     protected internal virtual double[] GetSolution_slx(SolutionType which) { return Get_sol_cache(which, false).Slx; }
-    protected internal virtual double[] GetSolution_yx(SolutionType which) { return Get_sol_cache(which, true).Yx; }
+    protected internal virtual double[] GetSolution_yx(SolutionType which) { return Get_sol_cache(which, false).Yx; }
     protected internal virtual double[] GetSolution_xx(SolutionType which) { return Get_sol_cache(which, true).Xx; }
 
     /// <summary>
@@ -1869,7 +1869,7 @@ namespace evnerel.fusion
       if (dom.GetAxis() >= shape.Length)
         throw new DimensionError("Invalid cone dimension");
 
-      int axis = (dom.Shape == null) ? shape.Length - 1 : dom.GetAxis();
+      int axis = dom.AxisIsSet() ? dom.GetAxis() : shape.Length - 1;
       int coneatom = shape[axis];
 
       int d = shape.Length;

@@ -419,11 +419,13 @@ namespace evnerel.fusion.Utils
     }
         
     public static int ToInt(string v) {
-      return Int32.Parse(v);
+      try { return Int32.Parse(v); }
+      catch (System.Exception e) when (e is FormatException || e is OverflowException) { throw new ValueConversionError(e.Message); }
     }
 
     public static double ToDouble(string v) {
-      return Double.Parse(v);
+      try { return Double.Parse(v); }
+      catch (System.Exception e) when (e is FormatException || e is OverflowException) { throw new ValueConversionError(e.Message); }
     }
     
     public static double Sqrt(double v) {
