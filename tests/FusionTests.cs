@@ -184,6 +184,18 @@ public class FusionTests
       Assert.Equal(new[] { 3, 2 }, M.Variable("u", Domain.IsLinPSD(2, 2)).GetShape());
       Assert.Throws<DimensionError>(() => M.Variable("z", new[] { 5 }, Domain.IsLinPSD()));
     }
+    using (Model M = new Model())
+    {
+      // two PSD blocks of different scale, X(1,0) = -1 and Y(1,0) = 3: min trace X + trace Y = 2 + 6
+      Variable X = M.Variable("X", Domain.InPSDCone(2));
+      Variable Y = M.Variable("Y", Domain.InPSDCone(2));
+      M.Constraint(X.Index(1, 0), Domain.EqualsTo(-1.0));
+      M.Constraint(Y.Index(1, 0), Domain.EqualsTo(3.0));
+      M.Objective(ObjectiveSense.Minimize, Expr.Add(Expr.Sum(X.Diag()), Expr.Sum(Y.Diag())));
+      M.Solve();
+      Assert.Equal(8.0, M.PrimalObjValue(), 4);
+      Assert.Equal(new[] { 3.0, 3, 3, 3 }, Round(Y.Level(), 4));
+    }
   }
 
   [Fact]

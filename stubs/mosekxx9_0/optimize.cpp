@@ -840,6 +840,7 @@ int solve_conic(Run &run, int *trm) {
   DSDPSetMonitor(d, dsdp_monitor, &mc);
   DSDPSetGapTolerance(d, 1e-8);
   DSDPSetMaxIts(d, 500);
+  DSDPReuseMatrix(d, 0);   /* a reused Schur matrix stalls blocks of different scale (reason -9) */
   t->print(STREAM_LOG, "ITE  PRIMAL OBJ        DUAL OBJ          R         MU\n");
   int info = DSDPSetup(d);
   if (info == 0) info = DSDPSolve(d);
