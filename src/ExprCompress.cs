@@ -62,17 +62,17 @@ public class ExprCompress : BaseExpression
     }
   
     // An element counts as compressed only if its indices are strictly ascending and contain no
-    // zero index; the loop starts at the second entry so it can compare with the one before.
+    // zero index; every entry is checked, and each after the first is compared with the one before.
     bool compressed = true;
     for (int i = 0; i < (nelem); i++)
-      for (int p = wi32[(ptr_base + i)] + 1; p < wi32[(ptr_base + i) + 1]; p++)
+      for (int p = wi32[(ptr_base + i)]; p < wi32[(ptr_base + i) + 1]; p++)
         compressed = compressed && wi64[(nidxs_base + p)] != 0
-               &&  wi64[(nidxs_base + p) - 1] <  wi64[(nidxs_base + p)];
+               && (p == wi32[(ptr_base + i)] || wi64[(nidxs_base + p) - 1] <  wi64[(nidxs_base + p)]);
 
     // look for negligible numbers
     if (compressed)
       for (int p = 0; p < (nnz); p++)
-        compressed = compressed && (wf64[(cof_base + p)] <= -Eps || Eps <= wf64[(cof_base + p)]);
+        compressed = compressed && (wf64[(cof_base + p)] < -Eps || Eps < wf64[(cof_base + p)]);
   
     // The fast path copies everything unchanged when no merging or dropping is needed, so the
     // output nnz equals the input nnz.
