@@ -655,7 +655,7 @@ namespace evnerel {
     public void putqcon(int[] qcsubk,int[] qcsubi,int[] qcsubj,double[] qcval)
     {
       // The term count is taken from the lengths of qcsubi, qcsubj and qcval; qcsubk does not take
-      // part in it.
+      // part in it, but must hold at least that many entries.
       lock(this)
       {
         rescode res_ = rescode.ok;
@@ -694,6 +694,7 @@ namespace evnerel {
         // NullArrayException.
         if (qcsubk == null) throw new NullArrayException("Array argument \"qcsubk\" may not be null");
         if (qcsubk == null) throw new ArrayLengthException("putqcon","qcsubk");
+        if (qcsubk.Length < numqcnz) throw new ArrayLengthException("putqcon","qcsubk");
         if (qcsubi == null) throw new NullArrayException("Array argument \"qcsubi\" may not be null");
         if (qcsubi == null) throw new ArrayLengthException("putqcon","qcsubi");
         if (qcsubj == null) throw new NullArrayException("Array argument \"qcsubj\" may not be null");
@@ -744,9 +745,10 @@ namespace evnerel {
           throw new ArrayLengthException("putqcon","qcsubj");
         if (qcval == null || qcval.Length < numqcnz)
           throw new ArrayLengthException("putqcon","qcval");
-        // qcsubk has no length check against numqcnz here; only its null case is rejected.
+        // qcsubk is checked for null first, then its length is checked against numqcnz.
         if (qcsubk == null) throw new NullArrayException("Array argument \"qcsubk\" may not be null");
         if (qcsubk == null) throw new ArrayLengthException("putqcon","qcsubk");
+        if (qcsubk.Length < numqcnz) throw new ArrayLengthException("putqcon","qcsubk");
         if (qcsubi == null) throw new NullArrayException("Array argument \"qcsubi\" may not be null");
         if (qcsubi == null) throw new ArrayLengthException("putqcon","qcsubi");
         if (qcsubj == null) throw new NullArrayException("Array argument \"qcsubj\" may not be null");

@@ -87,6 +87,8 @@ public class TaskDataTests
       // List arguments of different lengths are refused before anything reaches the task.
       Assert.Throws<ArrayLengthException>(() => t.putvartypelist(new[] { 2, 3 }, new[] { variabletype.type_int }));
       Assert.Throws<ArrayLengthException>(() => t.putqobj(new[] { 0, 1 }, new[] { 0, 1 }, new[] { 1.0 }));
+      Assert.Throws<ArrayLengthException>(() => t.putqcon(3, new[] { 0 }, new[] { 0, 1, 1 }, new[] { 0, 0, 1 }, new[] { 1.0, 1.0, 1.0 }));
+      Assert.Throws<ArrayLengthException>(() => t.putqcon(new[] { 0 }, new[] { 0, 1, 1 }, new[] { 0, 0, 1 }, new[] { 1.0, 1.0, 1.0 }));
       Assert.Throws<ArrayLengthException>(() => t.appendsparsesymmatlist(new[] { 2, 2 }, new long[] { 1 }, new[] { 0 }, new[] { 0 }, new[] { 1.0 }, new long[2]));
       Assert.Throws<ArrayLengthException>(() => t.inputdata(0, 0, new[] { 1.0, 2.0, 3.0 }, 0.0, new[] { 0, 0 }, new[] { 0, 0 }, new int[0], new double[0],
                                                             new boundkey[0], new double[0], new double[0], new[] { boundkey.fr, boundkey.fr }, new double[2], new double[2]));
