@@ -149,15 +149,15 @@ public class WorkStack
 
   public virtual void Ensure_sparsity()
   {
-    // Reads nd from the top, then hassp and nnz below the shape.
+    // Reads nd from the top, then hassp and nelem below the shape.
     int n     =  I32[Pi32 - 1];
-    bool hassp = I32[Pi32 - n - 3] != 0;
-    int nnz   = I32[Pi32 - n - 1];
+    bool hassp = I32[Pi32 - n - 4] != 0;
+    int nnz   = I32[Pi32 - n - 2];
   
     if (!hassp)
     {
       // set hassp to true and fill out sparsity sequence
-      I32[Pi32 - n - 3] = 1; // hassp
+      I32[Pi32 - n - 4] = 1; // hassp
       // The indices are appended at the top of I64, above the data already there.
       int nat = Alloci64(nnz);
       for (int j = 0; j < nnz; ++j)
