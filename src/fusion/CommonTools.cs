@@ -187,7 +187,7 @@ namespace evnerel.fusion
                 ++ptri[subi[i]+2];
             }
 
-            for (int i = 1; i < dimi; i++) { ptri[i+1] += ptri[i]; }
+            for (int i = 1; i <= dimi; i++) { ptri[i+1] += ptri[i]; }
             for (int i = 1; i < dimj; i++) { ptrj[i+1] += ptrj[i]; }
 
             long[] ntsubi = new long[nelm], ntsubj = new long[nelm];
@@ -196,18 +196,18 @@ namespace evnerel.fusion
             // The output is therefore sorted by column and then by row.
             for (int i = 0, ci = dimi; i < ci; ++i)
             {
-                for (long p = ptri[i], pi1 = ptri[i + 1]; p < pi1; ++p)
+                for (long p = ptri[i + 1], pi1 = ptri[i + 2]; p < pi1; ++p)
                 {
                     // subj[p] is read in input order, not in row order, so this matches the counts
                     // only if the input is already grouped by ascending row.
                     int  nzj = subj[p];
-                    long pos = ptrj[nzj];
+                    long pos = ptrj[nzj + 1];
 
                     ntsubi[pos] = i;
                     ntsubj[pos] = nzj;
                     ntval [pos] = val[p];
 
-                    ptrj[nzj] = pos + 1;
+                    ptrj[nzj + 1] = pos + 1;
                 }
             }
 
@@ -229,24 +229,24 @@ namespace evnerel.fusion
                 ++ptri[subi[i] + 2];
             }
 
-            for (int i = 1; i < dimi; i++) { ptri[i+1] += ptri[i]; }
+            for (int i = 1; i <= dimi; i++) { ptri[i+1] += ptri[i]; }
             for (int i = 1; i < dimj; i++) { ptrj[i+1] += ptrj[i]; }
 
             int[] ntsubi = new int[nelm], ntsubj = new int[nelm];
             double[] ntval = new double[nelm];
             for (int i = 0; i < dimi; ++i)
             {
-                for (long p = ptri[i], pi1 = ptri[i + 1]; p < pi1; ++p)
+                for (long p = ptri[i + 1], pi1 = ptri[i + 2]; p < pi1; ++p)
                 {
                     int  nzj = subj[p];
-                    long pos = ptrj[nzj];
+                    long pos = ptrj[nzj + 1];
 
                     ntsubi[pos] = i;
                     ntsubj[pos] = nzj;
 
                     ntval[pos] = val[p];
 
-                    ptrj[nzj] = pos + 1;
+                    ptrj[nzj + 1] = pos + 1;
                 }
             }
              
