@@ -365,7 +365,7 @@ namespace evnerel.fusion
 
             // Several buffered entries may share a key with one cached entry; all of them are
             // summed into it.
-            while (it2 < Subi.Length && it1 < Buffer_subi.Length &&
+            while (it2 < nuns && it1 < nbuf &&
                   Subi[it2] == Buffer_subi[it1] && Subj[it2] == Buffer_subj[it1])
             {
               tmp_cof[j] += Buffer_cof[it1];
