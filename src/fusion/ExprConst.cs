@@ -66,7 +66,12 @@ namespace evnerel.fusion {
       if (Sparse) 
         for (int i=0; i<Sparsity.Length; ++i) 
           I64[sp_base+i] = Sparsity[i];
-      for (int i=0;i<Nelm; ++i) F64[bfix_base+i]=Bfix[i];
+      if (Sparsity != null && !Sparse) {
+        for (int i=0;i<Nelm; ++i) F64[bfix_base+i]=0.0;
+        for (int i=0;i<Nelm; ++i) F64[bfix_base+(int)Sparsity[i]]+=Bfix[i];
+      }
+      else
+        for (int i=0;i<Nelm; ++i) F64[bfix_base+i]=Bfix[i];
       // Nelm+1 pointer entries are all zero, so every element has an empty term range. Only the
       // fixed values remain.
       for (int i=0;i<Nelm+1; ++i) I32[ptr_base+i]=0;
