@@ -139,7 +139,12 @@ namespace evnerel.fusion
                 // Dense operand: element (j,i) of E is looked up directly by its flat index.
                 if (!isCodeFixed)
                 {
-                    int numnz = Msubi.Length;
+                    int numnz = 0;
+                    for (int jj = 0, len = Msubi.Length; jj < len; ++jj)
+                    {
+                        int E_idx = Msubj[jj] * rowrow_base + Msubi[jj];
+                        numnz += wi[expr_nidx + E_idx + 1] - wi[expr_nidx + E_idx];
+                    }
 
                     int nrecord = 0;
                     for (int i = 0, len = Mdim0; i < len; ++i)
