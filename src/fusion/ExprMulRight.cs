@@ -197,6 +197,7 @@ namespace evnerel.fusion
 			                {
 			                    double fixacc = 0.0;
 			                    int numaz = 0;
+			                    bool havenz = false;
 			                    int lim_nzptr = xsi32[sorti + row + 1];
 			                    int nzptr = xsi32[sorti + row];
 			                    int lim_mptr = xsi32[Mptr + col + (1)];
@@ -225,11 +226,12 @@ namespace evnerel.fusion
 			                                rsf64[cofbase_ + accnz + numaz + k] = wsf64[cofbase + wsi32[ptrbase + nzptr] + k] * Mval[ord];
 			                            }
 			                            numaz += nnz_in_nz;
+			                            havenz = true;
 			                            nzptr++;
 			                            mptr++;
 			                        }
 			                    }
-			                    if (numaz > 0)
+			                    if (havenz)
 			                    {
 			                        accnz += numaz;
 			                        rsi32[ptrbase_ + acca + 1] = accnz;
