@@ -90,7 +90,7 @@ namespace evnerel.fusion
         int  asz   = anz;
         {
           // The slice list is needed only when M has fewer than Mdimi*Mdimj nonzeros.
-          bool invslice  = (anz >= Mdimi*Mdimj) ? false : true;
+          bool invslice  = (anz >= (long)Mdimi*Mdimj) ? false : true;
           rs.Alloc_expr  (2,anz,asz,invslice);
           aptrb          = rs.Ptr_base;
           rs.I32[rs.Shape_base]   = Mdimi;
@@ -119,7 +119,7 @@ namespace evnerel.fusion
             // The slice index is the linear row-major position. For example, with Mdimj=5, the
             // entry (2,3) maps to 13.
             for (int i = 0, _n = anz; i < _n; ++i)
-              Ai64[aslb+i] = Msubi[i]*Mdimj+Msubj[i];
+              Ai64[aslb+i] = (long)Msubi[i]*Mdimj+Msubj[i];
           }
           
           // The slice pointers are the identity
