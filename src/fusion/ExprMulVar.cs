@@ -393,9 +393,8 @@ namespace evnerel.fusion
           }
 
           int ptrb    = rs.Alloci32(Appsp+1);
-          // Note that this compares against xdim1*mdimi rather than the xdim0*mdimj result size
-          // used elsewhere in this method.
-          bool invslice = (Appsp >= (xdim1*mdimi) ? 0 : 1)==1;
+          // This compares against the xdim0*mdimj result size used elsewhere in this method.
+          bool invslice = (Appsp >= ((long)xdim0*mdimj) ? 0 : 1)==1;
           rs.Pushi32(invslice ? 1 : 0);
           rs.Pushi32(Appnz);
           rs.Pushi32(Appsp);
@@ -607,7 +606,7 @@ namespace evnerel.fusion
       
       {
         // The slice index list is kept only if some of the Mdimi*xdim1 result entries are empty.
-        bool  invslice = (Appsp >= (xdim1*Mdimi) ? 0 : 1) == 1;
+        bool  invslice = (Appsp >= ((long)xdim1*Mdimi) ? 0 : 1) == 1;
         int   sdim = xnd;
         rs.Alloc_expr (sdim,Appsp,Appnz,invslice);
         int  ptrb   = rs.Ptr_base;
