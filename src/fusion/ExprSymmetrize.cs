@@ -50,27 +50,33 @@ namespace evnerel.fusion
             this.Expr.Eval(ws, rs, xs);
             int maxdim = 0;
             int srcnd = ws.Peeki32();
-            // Reads the element and nonzero counts from the header by their offset from the top of
-            // the stack, before anything is popped.
-            int srcelems = ws.Peeki32(srcnd+3);
-            int srcnnz = ws.Peeki32(srcnd+2);
+            // Reads the element count from the header by its offset from the top of the stack,
+            // before anything is popped.
+            int srcelems = ws.Peeki32(srcnd+1);
+            // The counting sort below also runs over the products of the dimensions before Dim0
+            // and between Dim0 and Dim1, so those count towards maxdim too.
+            int predim = 1, middim = 1;
             for (int i = 0, i_ = srcnd; i < i_; i++)
             {
-                int td = ws.Peeki32(i+1);
+                int td = ws.Peeki32(srcnd - i);
+                if (i < Dim0) predim *= td;
+                else if (i > Dim0 && i < Dim1) middim *= td;
                 if (td > maxdim)
                 {
-                    td = maxdim;
+                    maxdim = td;
                 }
             }
+            if (predim > maxdim) maxdim = predim;
+            if (middim > maxdim) maxdim = middim;
             // Scratch arrays are allocated above the operand and then popped right away, so they
             // sit beyond the top of the stack but keep their positions for the reads below.
-            int tmp0 = ws.Alloci32(srcnnz);
-            int tmp1 = ws.Alloci32(srcnnz);
+            int tmp0 = ws.Alloci32(srcelems);
+            int tmp1 = ws.Alloci32(srcelems);
             int srcsup = ws.Alloci32(maxdim + 1);
-            int tmp3 = ws.Alloci64(srcnnz);
+            int tmp3 = ws.Alloci64(srcelems);
 
-            ws.Popi32(2 * srcnnz + maxdim+1);
-            ws.Popi64(srcnnz);
+            ws.Popi32(2 * srcelems + maxdim+1);
+            ws.Popi64(srcelems);
             int snd = ws.Popi32();
             int sshape = ws.Popi32(snd);
             int sptr = ws.Popi32();
@@ -243,7 +249,6 @@ namespace evnerel.fusion
                 double[] f64_out = rs.F64;
                 i32_out[cmpptr   ] = 0;
                 int isp = 0, j = 0, isrc = 0, icmp = 0;
-                i32W[cmpptr] = 0;
                 while (isrc < sptr && icmp < sptr)
                 {
                     int k_cmp = i32W[sortkey + icmp];
