@@ -91,7 +91,7 @@ namespace evnerel.fusion
       }
 
       /** test if the counter is at the last index */
-      public virtual bool AtEnd () { return (Ii[N-1] >= Dims[N-1]); }
+      public virtual bool AtEnd () { return (Ii[N-1] >= Dims[0]); }
 
       /** 
        * Return a reference to the incremetal multi-dimensional index of the counter,
@@ -133,11 +133,12 @@ namespace evnerel.fusion
       /** Reset the counter to its initial state. */ 
       public virtual void Reset () 
       {
-          // Reset restores St but leaves Ii unchanged, so AtEnd and GetIndex keep their old state.
+          // Reset restores St and clears Ii, so AtEnd and GetIndex start over.
           St = new long[N]; 
           for (int i = 0, ii = N; i < ii; ++i)
             {
               St[i] = Start; 
+              Ii[i] = 0;
             }
       }
   }
