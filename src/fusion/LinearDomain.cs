@@ -167,10 +167,11 @@ namespace evnerel.fusion
         /// <returns>Whether shapes match.</returns>
         protected internal virtual bool Match_shape(int[] shp)
         {
-          // A scalable domain accepts any shape. Otherwise only the first shp.Length entries are
-          // compared, with no length check.
+          // A scalable domain accepts any shape. Otherwise the lengths and all entries must
+          // agree.
           if (!Scalable)
           {          
+            if (Shape != null && shp.Length != Shape.Length) return false;
             for (int i = 0, n = shp.Length; i < n; ++i)
             {
               if (shp[i] != Shape[i]) return false;

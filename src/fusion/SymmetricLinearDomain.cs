@@ -104,8 +104,8 @@ namespace evnerel.fusion
         /// <returns>Whether shapes match.</returns>
         protected internal virtual bool Match_shape(int[] shp)
         {
-            // Only the first shp.Length entries are compared, and the lengths are never checked
-            // against each other. Shape must not be null here.
+            // The lengths and all entries must agree. Shape must not be null here.
+            if (shp.Length != Shape.Length) return false;
             for (int i = 0, n = shp.Length; i < n; ++i)
             {
                 if (shp[i] != Shape[i]) return false;
