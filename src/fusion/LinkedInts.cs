@@ -111,6 +111,8 @@ namespace evnerel.fusion
 			// to each other.
 			if (prev >= 0)
 				Next[prev] = after;
+			else
+				First_used = after;
 			
 			if (after >= 0)
 				Prev[after] = prev;
@@ -123,6 +125,8 @@ namespace evnerel.fusion
 			
 			if (First_free >= 0)
 				Prev[First_free] = tail;
+			else
+				Last_free = tail;
 			
 			// New free
 			First_free = head;
