@@ -54,16 +54,20 @@ namespace evnerel.fusion
       // Names are written once per variable; an empty name leaves solver names untouched.
       if (!Names_flushed && Name.Length > 0)
       {
-        // With no sparsity, element k is read as row k / Dim, column k % Dim, so Nativeidxs is
-        // indexed as a dense row-major matrix here.
+        // With no sparsity, Nativeidxs lists the upper triangle row by row, diagonal first, in the
+        // same order Mirror_idxs reads it.
         if (Sparsity == null)
         {
-          for (int k = 0, _gnf_fs = Nativeidxs.Length; k < _gnf_fs; k++)
+          int jj = 0;
+          for (int i = 0; i < Dim; ++i)
           {
-            m.Varname(Nativeidxs[k], ((Name.Length != 0) ? new evnerel.fusion.Utils.StringBuffer().A(Name).
-             A("[").A(k / Dim).
-             A(",").A(k % Dim).
-             A("]").ToString() : String.Empty));
+            for (int j = i; j < Dim; ++j, ++jj)
+            {
+              m.Varname(Nativeidxs[jj], ((Name.Length != 0) ? new evnerel.fusion.Utils.StringBuffer().A(Name).
+               A("[").A(i).
+               A(",").A(j).
+               A("]").ToString() : String.Empty));
+            }
           }
         }
         else
