@@ -412,8 +412,10 @@ namespace evnerel.fusion.Utils
       Array.Sort(vals,first,last-first);
     }
     
+    private static readonly Random randIntGen = new Random(12);
+
     public static int RandInt(int max) {
-      Random r = new Random(12);
+      Random r = randIntGen;
       int i = r.Next(0,max);
       return i;
     }
