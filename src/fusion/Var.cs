@@ -174,9 +174,9 @@ namespace evnerel.fusion
                 int[] ijk = new int[nd];
                 for (int e = 0; e < numins; ++e)
                 {
-                    // The multi-index is taken from e, the position in the instance list, and not
-                    // from idx[e], the element position stored for that instance.
-                    int r = e;
+                    // The multi-index is taken from idx[e], the element position stored for that
+                    // instance, and not from e, the position in the instance list.
+                    int r = (int)idx[e];
                     for (int i = 0; i < nd; ++i) { ijk[nd - i - 1] = r % shape[nd - i - 1]; r /= shape[nd - i - 1]; }
                     int p = 0;
                     for (int i = 0; i < nd; ++i) p += (int)(ijk[perm[i]] * strides[i]);
@@ -189,7 +189,7 @@ namespace evnerel.fusion
                 for (int i = 0; i < numins; ++i) sperm[i] = i;
                 CommonTools.ArgQsort(sperm, tidx, (long[])null, 0, numins);
                 long[] sidx = new long[numins];
-                for (int i = 0; i < numins; ++i) sidx[i] = idx[sperm[i]];
+                for (int i = 0; i < numins; ++i) sidx[i] = tidx[sperm[i]];
                 idx = sidx;
                 long[] sinstid = new long[numins];
                 for (int i = 0; i < numins; ++i) sinstid[i] = instid[sperm[i]];
