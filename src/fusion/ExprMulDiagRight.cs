@@ -313,7 +313,7 @@ namespace evnerel.fusion
 				     // el is the dense row-major position of E[row, msubi[j]].
 				     int el=row*dimr+msubi[j];
 				     z1pos += i32[ptrs+el+1]-i32[ptrs+el];
-				     if (i32[ptrs+el+1]>i32[ptrs+el]) nonempty=true;
+				     nonempty=true;
 				     mp++;
 				   }
 				 
@@ -356,9 +356,9 @@ namespace evnerel.fusion
 				     int el=orow*dimr+msubi[j];
 				     int nzi=i32[ptrs+el];
 				     int nzn=i32[ptrs+el+1];
+				     nonempty=true;
 				     while (nzi<nzn)
 				       {
-					 nonempty=true;
 					 ari64[ridxs+p1] = i64[idxs + nzi];
 					 arf64[rcofs+p1] = f64[cofs + nzi]* mval[j];
 					 p1++;
