@@ -365,7 +365,7 @@ public sealed class Expr : BaseExpression
             {
                 // Triplet (i, j) of a dimi x dimj matrix maps to row-major index i * dimj + j. For
                 // 3 columns, (2, 1) maps to 7.
-                t64[wp64++] = (int)ssubi[i] * dimj + ssubj[i];
+                t64[wp64++] = (long)ssubi[i] * dimj + ssubj[i];
             }
             return new ExprConst(shp, t64, cof);
         }
@@ -779,7 +779,7 @@ public sealed class Expr : BaseExpression
         int wp64 = 0;
         for (long i = 0; i < nnz; ++i)
         {
-            t64[wp64++] = (int)subi[i] * dimj + subj[i];
+            t64[wp64++] = (long)subi[i] * dimj + subj[i];
         }
 
         return new ExprMulElement(cof, t64, expr, 1);
@@ -1166,7 +1166,7 @@ public sealed class Expr : BaseExpression
             int wp64 = 0;
             for (int i = 0; i < subi.Length; ++i)
             {
-                t64[wp64++] = (int)subi[i] * dimj + subj[i];
+                t64[wp64++] = (long)subi[i] * dimj + subj[i];
             }
             long[] inst = t64;
             return new ExprInner(e, inst, cof);
