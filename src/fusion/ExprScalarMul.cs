@@ -122,7 +122,7 @@ namespace evnerel.fusion
 
                     // The row-major flat index is row*Mdim1+col, for example (1,2) in a 3x4 matrix
                     // gives 6; the sorted triplets keep it increasing.
-                    wl_[sp_base_ + i] = Msubi[i] * Mdim1 + Msubj[i];
+                    wl_[sp_base_ + i] = (long)Msubi[i] * Mdim1 + Msubj[i];
                     // The scalar has a single record, so its constant term is at fix_base.
                     wf_[fix_base_ + i] = Mval[i] * wf[fix_base];
                     wi_[ptr_base_ + i + 1] = idx_pos;
