@@ -196,6 +196,22 @@ public class FusionTests
       Assert.Equal(8.0, M.PrimalObjValue(), 4);
       Assert.Equal(new[] { 3.0, 3, 3, 3 }, Round(Y.Level(), 4));
     }
+    using (Model M = new Model())
+    {
+      // sparse expressions in the PSD cone are symmetrized: 20x20 blocks on the last two axes, the
+      // first [[w00, 1], [1, w11]] from w10 = 2, and t*I + C with C ones off the diagonal, so
+      // min t + w00 + w11 = 1 + 2
+      Variable W = M.Variable("W", new[] { 20, 20, 2, 2 }, Domain.Unbounded());
+      M.Constraint(Expr.MulElm(new NDSparseArray { Dims = new[] { 20, 20, 2, 2 }, Inst = new long[] { 0, 2, 3 }, Cof = new[] { 1.0, 1, 1 } }, W), Domain.InPSDCone());
+      M.Constraint(W.Index(new[] { 0, 0, 1, 0 }), Domain.EqualsTo(2.0));
+      Variable t = M.Variable("t", Domain.Unbounded());
+      Expression T = Expr.Repeat(Expr.Repeat(Expr.Reshape(t, 1, 1), 3, 0), 3, 1);
+      M.Constraint(Expr.Add(Expr.MulElm(Matrix.Eye(3), T), Expr.ConstTerm(Matrix.Sparse(3, 3, new[] { 1, 2, 2 }, new[] { 0, 0, 1 }, new[] { 2.0, 2, 2 }))), Domain.InPSDCone(3));
+      M.Objective(ObjectiveSense.Minimize, Expr.Add(t, Expr.Add(W.Index(new[] { 0, 0, 0, 0 }), W.Index(new[] { 0, 0, 1, 1 }))));
+      M.Solve();
+      Assert.Equal(1.0, t.Level()[0], 4);
+      Assert.Equal(3.0, M.PrimalObjValue(), 4);
+    }
   }
 
   [Fact]
@@ -265,6 +281,14 @@ public class FusionTests
       check(new double[] { 5, 6, 5, 6 }, Var.Repeat(y, 2));
       check(new double[] { 5, 6 }, Var.Flatten(Var.Promote(y, 2)));
       check(new double[] { 5, 6 }, Var.Compress(Var.Reshape(y, 1, 2)));
+      check(new double[] { 12, 47 }, Expr.MulDiag(Matrix.Dense(new double[,] { { 1, 2 }, { 3, 4 } }), Expr.Add(x, x.Transpose())));
+      check(new double[] { 7, 8 }, Expr.MulDiag(Expr.Vstack(Expr.Hstack(y.Index(0), Expr.ConstTerm(7.0)), Expr.Hstack(Expr.ConstTerm(8.0), y.Index(1))),
+                                                Matrix.Sparse(2, 2, new[] { 0, 1 }, new[] { 1, 0 }, new[] { 1.0, 1.0 })));
+      check(new double[] { 1, 2, 3, 14 }, Expr.Add(x, Expr.Mul(Expr.ConstTerm(Matrix.Sparse(2, 2, new[] { 1 }, new[] { 0 }, new[] { 5.0 })), Matrix.Sparse(2, 2, new[] { 0 }, new[] { 1 }, new[] { 2.0 }))));
+      check(new double[] { 25, 16 }, Expr.Add(y, Expr.ConstTerm(new NDSparseArray { Dims = new[] { 2 }, Inst = new long[] { 1, 0 }, Cof = new[] { 10.0, 20.0 } })));
+      check(new double[] { 5 }, Expr.Mul(M.Variable("X", new[] { 3, 1 }, Domain.EqualsTo(Matrix.Sparse(3, 1, new[] { 0, 2 }, new[] { 0, 0 }, new[] { 1.0, 2.0 }))),
+                                         Matrix.Sparse(1, 2, new[] { 0 }, new[] { 1 }, new[] { 5.0 })).Slice(new[] { 0, 1 }, new[] { 1, 2 }));
+      check(new double[] { 0, 15 }, Expr.Mul(Matrix.Sparse(65536, 65537, new[] { 0, 40000 }, new[] { 0, 5 }, new[] { 1.0, 3.0 }), y.Index(0)).Slice(new[] { 40000, 4 }, new[] { 40001, 6 }));
       M.Solve();
       string bad = "";
       for (int i = 0; i < cases.Count; ++i)
