@@ -311,7 +311,7 @@ namespace evnerel.fusion
         }
         else
         {
-          for (int k = 0, _gnf_fs = Sparsity.Length; k < _gnf_fs; k++)
+          for (int k = 0; k < Sparsity.Length; k++)
           {
             m.Varname(Nativeidxs[k], new evnerel.fusion.Utils.StringBuffer().A(Name).A("[").A((double)(Sparsity[k] / Dim)).A(",").A((double)(Sparsity[k] % Dim)).A("]").ToString());
           }
@@ -353,41 +353,41 @@ namespace evnerel.fusion
       else
       {
         int lower = 0;
-        for (int k = 0, _gnf_fs = sp.Length; k < _gnf_fs; k++)
+        for (int k = 0; k < sp.Length; k++)
         {
           lower += (sp[k] % (dim + 1) != 0 ? 2 : 1);
         }
 
         long[] flatsp = new long[lower];
-        long[] mirrideers = new long[lower];
+        long[] mirroridxs = new long[lower];
         int jj = 0;
-        for (int k = 0, _gnf_fs = sp.Length; k < _gnf_fs; k++)
+        for (int k = 0; k < sp.Length; k++)
         {
           long i = (sp[k] / (long)dim);
           long j = (sp[k] % (long)dim);
 
           flatsp[jj] = sp[k];
-          mirrideers[jj] = (idxs[k] + 1);
+          mirroridxs[jj] = (idxs[k] + 1);
           ++jj;
           if (i != j)
           {
             flatsp[jj] = ((j) * (long)dim + (i));
-            mirrideers[jj] = (idxs[k] + 1);
+            mirroridxs[jj] = (idxs[k] + 1);
             ++jj;
           }
         }
-        long[] per = new long[lower]; for (int _i = 0; _i < lower; _i++) { per[_i] = (long)(_i); }
+        long[] per = new long[lower]; for (int _i = 0; _i < lower; _i++) { per[_i] = _i; }
 
-        long[] mirrideers2 = new long[lower];
-        CommonTools.ArgQsort(per, flatsp, null, 0L, (long)(lower));
+        long[] sortedidxs = new long[lower];
+        CommonTools.ArgQsort(per, flatsp, null, 0L, lower);
 
         for (int i = 0; i < lower; ++i)
         {
-          mirrideers2[i] = (long)(mirrideers[(int)(per[i])]);
+          sortedidxs[i] = mirroridxs[(int)per[i]];
         }
 
 
-        return mirrideers2;
+        return sortedidxs;
       }
 
     }
@@ -405,13 +405,13 @@ namespace evnerel.fusion
       else
       {
         int lower = 0;
-        for (int k = 0, _gnf_fs = sp.Length; k < _gnf_fs; k++)
+        for (int k = 0; k < sp.Length; k++)
         {
           lower += (sp[k] % (dim + 1) != 0 ? 2 : 1);
         }
         long[] flatsp = new long[lower];
         int jj = 0;
-        for (int k = 0, _gnf_fs = sp.Length; k < _gnf_fs; k++)
+        for (int k = 0; k < sp.Length; k++)
         {
           long i = (sp[k] / (long)dim);
           long j = (sp[k] % (long)dim);
@@ -424,10 +424,10 @@ namespace evnerel.fusion
             ++jj;
           }
         }
-        long[] per = new long[lower]; for (int _i = 0; _i < lower; _i++) { per[_i] = (long)(_i); }
+        long[] per = new long[lower]; for (int _i = 0; _i < lower; _i++) { per[_i] = _i; }
 
         long[] sp2 = new long[lower];
-        CommonTools.ArgQsort(per, flatsp, null, 0L, (long)(lower));
+        CommonTools.ArgQsort(per, flatsp, null, 0L, lower);
 
         for (int i = 0; i < lower; ++i)
         {

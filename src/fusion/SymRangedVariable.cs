@@ -74,7 +74,7 @@ namespace evnerel.fusion
         {
           // Sparsity entries are linear indexes row * Dim + col; with Dim 3, entry 5 names element
           // [1,2].
-          for (int k = 0, _gnf_fs = Sparsity.Length; k < _gnf_fs; k++)
+          for (int k = 0; k < Sparsity.Length; k++)
           {
             m.Varname(Nativeidxs[k], new evnerel.fusion.Utils.StringBuffer().A(Name).A("[").A((double)(Sparsity[k] / Dim)).A(",").A((double)(Sparsity[k] % Dim)).A("]").ToString());
           }
@@ -119,45 +119,45 @@ namespace evnerel.fusion
         int lower = 0;
         // A linear index is on the diagonal exactly when it is a multiple of dim + 1; with dim 3,
         // entries 0, 4 and 8. Off-diagonal entries take two slots, one for the mirror.
-        for (int k = 0, _gnf_fs = sp.Length; k < _gnf_fs; k++)
+        for (int k = 0; k < sp.Length; k++)
         {
           lower += (sp[k] % (dim + 1) != 0 ? 2 : 1);
         }
 
         long[] flatsp = new long[lower];
-        long[] mirrideers = new long[lower];
+        long[] mirroridxs = new long[lower];
         int jj = 0;
-        for (int k = 0, _gnf_fs = sp.Length; k < _gnf_fs; k++)
+        for (int k = 0; k < sp.Length; k++)
         {
           long i = (sp[k] / (long)dim);
           long j = (sp[k] % (long)dim);
 
           flatsp[jj] = sp[k];
-          mirrideers[jj] = (idxs[k] + 1);
+          mirroridxs[jj] = (idxs[k] + 1);
           ++jj;
           if (i != j)
           {
             // The transposed position j * dim + i shares the native index of the stored entry.
             flatsp[jj] = ((j) * (long)dim + (i));
-            mirrideers[jj] = (idxs[k] + 1);
+            mirroridxs[jj] = (idxs[k] + 1);
             ++jj;
           }
         }
-        long[] per = new long[lower]; for (int _i = 0; _i < lower; _i++) { per[_i] = (long)(_i); }
+        long[] per = new long[lower]; for (int _i = 0; _i < lower; _i++) { per[_i] = _i; }
 
-        long[] mirrideers2 = new long[lower];
+        long[] sortedidxs = new long[lower];
         // Sorting the permutation by position gives the mirrored pattern in ascending order,
         // matching the order Mirror_sp produces, so indexes and pattern line up element by
         // element.
-        CommonTools.ArgQsort(per, flatsp, null, 0L, (long)(lower));
+        CommonTools.ArgQsort(per, flatsp, null, 0L, lower);
 
         for (int i = 0; i < lower; ++i)
         {
-          mirrideers2[i] = (long)(mirrideers[(int)(per[i])]);
+          sortedidxs[i] = mirroridxs[(int)per[i]];
         }
 
 
-        return mirrideers2;
+        return sortedidxs;
       }
 
     }
@@ -175,13 +175,13 @@ namespace evnerel.fusion
       else
       {
         int lower = 0;
-        for (int k = 0, _gnf_fs = sp.Length; k < _gnf_fs; k++)
+        for (int k = 0; k < sp.Length; k++)
         {
           lower += (sp[k] % (dim + 1) != 0 ? 2 : 1);
         }
         long[] flatsp = new long[lower];
         int jj = 0;
-        for (int k = 0, _gnf_fs = sp.Length; k < _gnf_fs; k++)
+        for (int k = 0; k < sp.Length; k++)
         {
           long i = (sp[k] / (long)dim);
           long j = (sp[k] % (long)dim);
@@ -194,10 +194,10 @@ namespace evnerel.fusion
             ++jj;
           }
         }
-        long[] per = new long[lower]; for (int _i = 0; _i < lower; _i++) { per[_i] = (long)(_i); }
+        long[] per = new long[lower]; for (int _i = 0; _i < lower; _i++) { per[_i] = _i; }
 
         long[] sp2 = new long[lower];
-        CommonTools.ArgQsort(per, flatsp, null, 0L, (long)(lower));
+        CommonTools.ArgQsort(per, flatsp, null, 0L, lower);
 
         for (int i = 0; i < lower; ++i)
         {
