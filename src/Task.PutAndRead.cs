@@ -43,14 +43,6 @@ namespace evnerel {
         // num is the number of matrices handed to the native call, and also the number of entries
         // written into idx.
         int num = 0;
-        long totalnz_988 = 0;
-        long subj_len_988 = 0;
-        long totalnz_538 = 0;
-        long subj_len_538 = 0;
-        long totalnz_200 = 0;
-        long valij_len_200 = 0;
-        int idx_len_200 = 0;
-        int idx_len_466 = 0;
         
         // The matrix count comes from the array lengths. When both dims and nz are given, their
         // lengths must agree.
@@ -86,18 +78,14 @@ namespace evnerel {
         // subi, subj and valij. Longer arrays are accepted.
         if (subi != null)
         {
-          {
-            // The sum is kept in a long so that large per-matrix counts add up without the 32-bit
-            // limit that array lengths have.
-            long[] i_388 = (nz);
-            totalnz_988 = 0;
-            foreach (long v in i_388)
-              totalnz_988 += v;
-          }
-          subj_len_988 = totalnz_988;
+          // The sum is kept in a long so that large per-matrix counts add up without the 32-bit
+          // limit that array lengths have.
+          long totalnz = 0;
+          foreach (long v in nz)
+            totalnz += v;
           // Only a shortfall is rejected, and a surplus is allowed. With a total of 6 and
           // subi.Length of 5 this throws, and with 8 it passes.
-          if (subj_len_988 > (long)subi.Length)
+          if (totalnz > subi.Length)
             throw new ArrayLengthException("appendsparsesymmatlist","subi");
           
         }
@@ -106,14 +94,10 @@ namespace evnerel {
         // subj gets the same summed requirement as subi, recomputed from nz.
         if (subj != null)
         {
-          {
-            long[] i_540 = (nz);
-            totalnz_538 = 0;
-            foreach (long v in i_540)
-              totalnz_538 += v;
-          }
-          subj_len_538 = totalnz_538;
-          if (subj_len_538 > (long)subj.Length)
+          long totalnz = 0;
+          foreach (long v in nz)
+            totalnz += v;
+          if (totalnz > subj.Length)
             throw new ArrayLengthException("appendsparsesymmatlist","subj");
           
         }
@@ -122,14 +106,10 @@ namespace evnerel {
         // valij must hold one value per triplet, so it too needs at least the sum of nz entries.
         if (valij != null)
         {
-          {
-            long[] i_692 = (nz);
-            totalnz_200 = 0;
-            foreach (long v in i_692)
-              totalnz_200 += v;
-          }
-          valij_len_200 = totalnz_200;
-          if (valij_len_200 > (long)valij.Length)
+          long totalnz = 0;
+          foreach (long v in nz)
+            totalnz += v;
+          if (totalnz > valij.Length)
             throw new ArrayLengthException("appendsparsesymmatlist","valij");
           
         }
@@ -137,9 +117,7 @@ namespace evnerel {
         if (idx == null) throw new ArrayLengthException("appendsparsesymmatlist","idx");
         // idx receives one returned storage index per appended matrix, so it needs at least num
         // entries. For two matrices, idx.Length must be 2 or more.
-        if (idx != null)
-          idx_len_466 = idx_len_200 = (int)(num);
-        if (idx != null && idx_len_200 > idx.Length)
+        if (idx != null && num > idx.Length)
           throw new ArrayLengthException("appendsparsesymmatlist","idx");
         
         
@@ -211,24 +189,17 @@ namespace evnerel {
         rescode res_ = rescode.ok;
         
         System.IntPtr task_ = Native;
-        long num_645 = 0L;
-        long nz_126 = 0L;
-        long nz_290 = 0L;
-        long nz_129 = 0L;
-        long nz_293 = 0L;
-        long nz_128 = 0L;
-        long nz_292 = 0L;
+        long nz = 0L;
         rescode symbcon = rescode.ok;
         
         
         {
           // The stored matrix is queried first so that the buffer sizes below can be checked. An
           // invalid idx fails here through handle_res, before any array is touched.
-          long dim_755 = idx;
           int dim_;
           symmattype type_;
           // Only the non-zero count is used here; the dimension and type outputs are discarded.
-          symbcon = MSK_XX_getsymmatinfo(task_,dim_755,out dim_,out num_645,out type_);
+          symbcon = MSK_XX_getsymmatinfo(task_,idx,out dim_,out nz,out type_);
           
           handle_res(symbcon);
         }
@@ -236,46 +207,31 @@ namespace evnerel {
         // A null output array skips the length check and is passed to the native call as null.
         if (subi != null)
         {
-          {
-            nz_290 = num_645;
-            nz_126 = nz_290;
-          }
-          
           // Each output array must hold at least the stored non-zero count. For a matrix with 5
           // lower-triangular entries, subi needs 5 or more slots.
-          if (nz_126 > (long)subi.Length)
+          if (nz > subi.Length)
             throw new ArrayLengthException("getsparsesymmat","subi");
           
         }
         
         if (subj != null)
         {
-          {
-            nz_293 = num_645;
-            nz_129 = nz_293;
-          }
-          
-          if (nz_129 > (long)subj.Length)
+          if (nz > subj.Length)
             throw new ArrayLengthException("getsparsesymmat","subj");
           
         }
         
         if (valij != null)
         {
-          {
-            nz_292 = num_645;
-            nz_128 = nz_292;
-          }
-          
-          if (nz_128 > (long)valij.Length)
+          if (nz > valij.Length)
             throw new ArrayLengthException("getsparsesymmat","valij");
           
         }
         
         
-        // num_645 tells the native side how many triplets to write; the checks above make sure
+        // nz tells the native side how many triplets to write; the checks above make sure
         // every non-null buffer can take that many.
-        res_ = MSK_XX_getsparsesymmat(task_,idx,num_645,subi,subj,valij);
+        res_ = MSK_XX_getsparsesymmat(task_,idx,nz,subi,subj,valij);
         handle_res(res_);
       }}
     /// <summary>
