@@ -61,12 +61,9 @@ public abstract class BaseExpression : Expression
     rs.Popf64(nelem, cof, 0);
     rs.Popf64(nnz, bfix, 0);
   
-    int _j166 = 0;
-    int _start = 0;
-    int _end = nelem+1;
     // ptr is widened to long for the FlatExpr.
-    long[] _tmp_0 = new long[_end<=_start?0:_end-_start];for (int i = _start; i < _end; i++) { _tmp_0[_j166] = ptr[i]; _j166++; }
-    long[] _ptr = _tmp_0;
+    long[] _ptr = new long[nelem+1];
+    for (int i = 0; i < nelem+1; i++) { _ptr[i] = ptr[i]; }
   
     return new FlatExpr(cof, _ptr, wi64, bfix, dims, sp);
   }

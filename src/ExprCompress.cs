@@ -50,16 +50,10 @@ public class ExprCompress : BaseExpression
     long[] wi64 = ws.I64;
     double[] wf64 = ws.F64;
   
-    int[] dims;
-    {
-      int _j164 = 0;
-      int _start = 0;
-      int _end = nd;
-      // The shape is copied out because rs may be the same storage region later overwritten by
-      // Alloc_expr.
-      int[] _tmp_0 = new int[_end<=_start?0:_end-_start];for (int p = _start; p < _end; p++) { _tmp_0[_j164] = wi32[shape_base + p]; _j164++; }
-      dims = _tmp_0;
-    }
+    // The shape is copied out because rs may be the same storage region later overwritten by
+    // Alloc_expr.
+    int[] dims = new int[nd];
+    for (int p = 0; p < nd; p++) { dims[p] = wi32[shape_base + p]; }
   
     // An element counts as compressed only if its indices are strictly ascending and contain no
     // zero index; every entry is checked, and each after the first is compared with the one before.

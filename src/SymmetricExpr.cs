@@ -28,11 +28,8 @@ namespace fusion
   protected internal static SymmetricExpr Mul(SymmetricExpr e, double v)
   {
     int _n =e.N;
-    int _j168 = 0;
-    int _start = 0;
-    int _end = e.Ms.Length;
-    SymmetricMatrix[] _tmp_0 = new SymmetricMatrix[_end<=_start?0:_end-_start];for (int j = _start; j < _end; j++) { _tmp_0[_j168] = e.Ms[j].Mul(v); _j168++; }
-    SymmetricMatrix[] _Ms =_tmp_0;
+    SymmetricMatrix[] _Ms = new SymmetricMatrix[e.Ms.Length];
+    for (int j = 0; j < e.Ms.Length; j++) { _Ms[j] = e.Ms[j].Mul(v); }
     Variable[] _Xs = e.Xs;
     // Only the matrices and constant are scaled; the variables are shared with the input.
     SymmetricMatrix _B = (e.B == null) ? null : e.B.Mul(v);

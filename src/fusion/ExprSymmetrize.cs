@@ -89,16 +89,8 @@ namespace evnerel.fusion
             int sbfix_nz = ws.Popf64(sp);
             
             // Prepare
-            int cmpnnz = 0, cmpnz = 0, dimsrc = 0, iroot = 0;
-            int N = 5;
-            int[] dim_src_tmp2 = new int[N <= iroot ? 0 : N - iroot];
-            int ido684;
-            for (ido684 = iroot; ido684 < N; ido684++)
-            {
-                dim_src_tmp2[dimsrc] = 1;
-                dimsrc++;
-            }
-            int[] dim_src = dim_src_tmp2;
+            int cmpnnz = 0, cmpnz = 0;
+            int[] dim_src = new int[] { 1, 1, 1, 1, 1 };
             long[] p_src = new long[5];
 
             int[] i32W      = ws.I32;
