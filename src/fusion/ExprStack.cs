@@ -87,15 +87,15 @@ namespace evnerel.fusion
 			     // z1 stays true only if every operand is dense; then the result is dense too and
 			     // can be filled by position.
 			     bool             z1  = !evalmodei64[0];
-			     bool             issue1 = false;
+			     bool             mismatch = false;
 			     int chk=1;
 			     int chkn=nexp;
 			     while (chk<chkn)
 			       {
-				 issue1 = issue1 || 
+				 mismatch = mismatch || 
 				   (Dim!=chk && !(evalnds[chk]==nd_l));
 				 
-				 if (!issue1) 
+				 if (!mismatch) 
 				   {
 				     int lo=0;
 				     int lon=Dim;
@@ -103,20 +103,20 @@ namespace evnerel.fusion
 				       {
 					 // Every axis except Dim must agree with operand 0; Dim itself may differ and
 					 // is summed.
-					 issue1 = issue1 || 
+					 mismatch = mismatch || 
 					   !(i32[shp_l+lo]==i32[evalshps[chk]+lo]);
 					 
 					 lo++;
 				       }
 				   }
 				 
-				 if (!issue1) 
+				 if (!mismatch) 
 				   {
 				     int hi=Dim+1;
 				     int hin=nd_l;
 				     while (hi<hin) 
 				       {
-					 issue1 = issue1 ||
+					 mismatch = mismatch ||
 					   !(i32[shp_l+hi]==i32[evalshps[chk]+hi]);
 					 
 					 hi++;
@@ -127,7 +127,7 @@ namespace evnerel.fusion
 				 chk++;
 			       }
 			     
-			     if (issue1)
+			     if (mismatch)
 			       throw new  DimensionError("Mismatching expression dimensions");
 			     
 			     int dimsum=0;
