@@ -27,7 +27,7 @@ namespace evnerel.fusion
     }
 
     protected internal ConicVariable(Model model, string name, int varid, int[] shape, int[] nativeidxs)
-      : base(model, (string)name, (int[])shape, (long)(long)varid, (long[])null, (long[])GlobalNativeIndexes(nativeidxs))
+      : base(model, name, shape, varid, null, GlobalNativeIndexes(nativeidxs))
     {
       Name = name;
       Names_flushed = false;
@@ -97,7 +97,7 @@ namespace evnerel.fusion
       long[] gni = new long[nativeidxs.Length];
       for (int i = 0; i < nativeidxs.Length; ++i)
       {
-        gni[i] = (long)(nativeidxs[i] + 1);
+        gni[i] = nativeidxs[i] + 1;
       }
       return gni;
     }

@@ -32,7 +32,7 @@ namespace evnerel.fusion
     /// No sparsity is passed, so every element of the shape is present.
     /// </summary>
     protected internal LinearPSDVariable(Model model, string name, int varid, int[] shape, int conedim, long[] nativeidxs)
-      : base(model, (string)name, (int[])shape, (long)(long)varid, (long[])null, (long[])GlobalNativeIndexes(nativeidxs))
+      : base(model, name, shape, varid, null, GlobalNativeIndexes(nativeidxs))
     {
       Name = name;
       Conedim = conedim;
@@ -131,7 +131,7 @@ namespace evnerel.fusion
     /// element of the shape.
     /// </summary>
     protected internal PSDVariable(Model model, string name, int varid, int[] shape, int conedim1, int conedim2, long[] nativeidxs)
-      : base(model, (string)name, (int[])shape, (long)(long)varid, (long[])null, (long[])Fullnativeidxs(shape, conedim1, conedim2, nativeidxs))
+      : base(model, name, shape, varid, null, Fullnativeidxs(shape, conedim1, conedim2, nativeidxs))
     {
       Varid = varid;
       Nativeidxs = nativeidxs;
@@ -279,7 +279,7 @@ namespace evnerel.fusion
     }
 
     protected internal SymLinearVariable(Model model, string name, long varid, int dim, long[] sparsity, int[] nativeidxs)
-      : base(model, (string)name, (int[])new int[] { dim, dim }, (long)varid, (long[])Mirror_sp(dim, sparsity), (long[])Mirror_idxs(dim, sparsity, nativeidxs))
+      : base(model, name, new int[] { dim, dim }, varid, Mirror_sp(dim, sparsity), Mirror_idxs(dim, sparsity, nativeidxs))
     {
       Names_flushed = false;
       Name = name;

@@ -25,7 +25,7 @@ namespace evnerel.fusion
       Name = v.Name;
     }
     protected internal LinearVariable(Model model, string name, long varid, int[] shape, long[] sparsity, int[] nativeidxs)
-      : base(model, (string)name, (int[])shape, (long)varid, (long[])sparsity, (long[])GlobalNativeIndexes(nativeidxs))
+      : base(model, name, shape, varid, sparsity, GlobalNativeIndexes(nativeidxs))
     {
       Names_flushed = false;
       Name = name;
@@ -94,7 +94,7 @@ namespace evnerel.fusion
       long[] gni = new long[nativeidxs.Length];
       for (int i = 0; i < nativeidxs.Length; ++i)
       {
-        gni[i] = (long)(nativeidxs[i] + 1);
+        gni[i] = nativeidxs[i] + 1;
       }
       return gni;
     }

@@ -26,7 +26,7 @@ namespace evnerel.fusion
     }
 
     protected internal RangedVariable(Model model, string name, long varid, int[] shape, long[] sparsity, int[] nativeidxs)
-      : base(model, (string)name, (int[])shape, (long)varid, (long[])sparsity, (long[])GlobalNativeIndexes(nativeidxs))
+      : base(model, name, shape, varid, sparsity, GlobalNativeIndexes(nativeidxs))
     {
       Nativeidxs = nativeidxs;
       Sparsity = sparsity;
@@ -89,7 +89,7 @@ namespace evnerel.fusion
       long[] gni = new long[nativeidxs.Length];
       for (int i = 0; i < nativeidxs.Length; ++i)
       {
-        gni[i] = (long)(nativeidxs[i] + 1);
+        gni[i] = nativeidxs[i] + 1;
       }
       return gni;
     }

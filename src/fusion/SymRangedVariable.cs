@@ -28,7 +28,7 @@ namespace evnerel.fusion
     /// lower-triangle inputs for naming.
     /// </summary>
     protected internal SymRangedVariable(Model model, string name, long varid, int dim, long[] sparsity, int[] nativeidxs)
-      : base(model, (string)name, (int[])new int[] { dim, dim }, (long)varid, (long[])Mirror_sp(dim, sparsity), (long[])Mirror_idxs(dim, sparsity, nativeidxs))
+      : base(model, name, new int[] { dim, dim }, varid, Mirror_sp(dim, sparsity), Mirror_idxs(dim, sparsity, nativeidxs))
     {
       Names_flushed = false;
       Name = name;
