@@ -1838,7 +1838,10 @@ namespace evnerel.fusion
       Natvarmap.Get(base_, idxs, 0);
 
       for (int i = 0, iEnd = denom; i < iEnd; ++i)
-        Natvarmap_idx[idxs[i]] = base_;
+      {
+        Natvarmap_blockid[idxs[i]] = base_;
+        Natvarmap_idx[idxs[i]] = i;
+      }
 
       Task_var_putboundlist_ra(idxs, zlb, zub);
 
@@ -1912,7 +1915,10 @@ namespace evnerel.fusion
       Natvarmap.Get(base_, vidxs, 0);
 
       for (int i = 0, iEnd = sz; i < iEnd; ++i)
-        Natvarmap_idx[vidxs[i]] = base_;
+      {
+        Natvarmap_blockid[vidxs[i]] = base_;
+        Natvarmap_idx[vidxs[i]] = i;
+      }
 
       Task_var_putboundlist_fr(vidxs);
       if (dom.Int_flag)
@@ -2098,7 +2104,10 @@ namespace evnerel.fusion
       int[] vidxs = new int[Natvarmap.Blocksize(base_)];
       Natvarmap.Get(base_, vidxs, 0);
       for (int i = 0, iEnd = numelm; i < iEnd; ++i)
-        Natvarmap_idx[vidxs[i]] = base_;
+      {
+        Natvarmap_blockid[vidxs[i]] = base_;
+        Natvarmap_idx[vidxs[i]] = (subj == null) ? i : (int)subj[i];
+      }
 
       if (dom.Key == RelationKey.IsFree)
       {
