@@ -288,6 +288,9 @@ public class FusionTests
       check(new double[] { 25, 16 }, Expr.Add(y, Expr.ConstTerm(new NDSparseArray { Dims = new[] { 2 }, Inst = new long[] { 1, 0 }, Cof = new[] { 10.0, 20.0 } })));
       check(new double[] { 5 }, Expr.Mul(M.Variable("X", new[] { 3, 1 }, Domain.EqualsTo(Matrix.Sparse(3, 1, new[] { 0, 2 }, new[] { 0, 0 }, new[] { 1.0, 2.0 }))),
                                          Matrix.Sparse(1, 2, new[] { 0 }, new[] { 1 }, new[] { 5.0 })).Slice(new[] { 0, 1 }, new[] { 1, 2 }));
+      check(new double[] { 15 }, Expr.Mul(Matrix.Sparse(2, 3, new[] { 0, 1 }, new[] { 1, 2 }, new[] { 3.0, 4.0 }), y.Index(0)).Index(new[] { 0, 1 }));
+      check(new double[] { 1, 4, 2, 5, 3, 6 }, new ExprPermuteDims(new[] { 1, 0 }, Expr.ConstTerm(new double[,] { { 1, 2, 3 }, { 4, 5, 6 } })));
+      check(new double[] { 0, 0, 1, 0, 0, 0, 0, 3, 2, 0, 0, 0 }, new ExprPermuteDims(new[] { 1, 2, 0 }, Expr.ConstTerm(new NDSparseArray { Dims = new[] { 2, 3, 2 }, Inst = new long[] { 1, 4, 9 }, Cof = new[] { 1.0, 2.0, 3.0 } })));
       check(new double[] { 0, 15 }, Expr.Mul(Matrix.Sparse(65536, 65537, new[] { 0, 40000 }, new[] { 0, 5 }, new[] { 1.0, 3.0 }), y.Index(0)).Slice(new[] { 40000, 4 }, new[] { 40001, 6 }));
       M.Solve();
       string bad = "";
@@ -434,6 +437,20 @@ public class FusionTests
       Assert.Equal(20.0, M.PrimalObjValue(), 6);
       Assert.Equal(4.0, y.Level()[0], 6);
     }
+    using (var M = new NamedModel())
+    {
+      // Native variable 0 is the model's fixed 1.0 column, so x starts at native index 1.
+      M.Variable("x", 2, Domain.GreaterThan(0.0));
+      M.Variable("r", new[] { 2 }, Domain.InRange(0.0, 1.0));
+      M.Variable("q", 3, Domain.InQCone());
+      M.Variable("s", new[] { 2, 2 }, Domain.GreaterThan(0.0).Sparse(new int[,] { { 0, 1 }, { 1, 0 } }));
+      Assert.Equal("x[1] r[0] q[2] s[1,0]", M.Name(2) + " " + M.Name(3) + " " + M.Name(7) + " " + M.Name(9));
+    }
+  }
+
+  class NamedModel : Model
+  {
+    public string Name(int nidx) { var sb = new evnerel.fusion.Utils.StringBuffer(); NativeVarToStr(nidx, sb); return sb.ToString(); }
   }
 
   static double[] Round(double[] v, int digits = 6)
